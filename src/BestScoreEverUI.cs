@@ -1,0 +1,53 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BestScoreEverUI : MonoBehaviour
+{
+    public Text scoreText;
+    public Text distanceText;
+
+    public string scoreFormat;
+    public string distanceFormat;
+
+    public GameObject scoreNewMark;
+    public GameObject distanceNewMar;
+
+    void OnEnable()
+    {
+        // Refreshes only once StartFlag.isStart is set. Enabling earlier leaves the texts as they
+        // are.
+        if (!StartFlag.isStart)
+            return;
+
+        UpdateUI();
+    }
+
+    void OnDisable()
+    {
+        if (!StartFlag.isStart)
+            return;
+    }
+
+    void UpdateUI()
+    {
+        if (string.IsNullOrEmpty(scoreFormat))
+            scoreText.text = DataClass.Instance.userData.bestScoreEver.ToString();
+        else
+            scoreText.text = string.Format( scoreFormat, DataClass.Instance.userData.bestScoreEver );
+
+        // With a format, {0} gets the whole part and {1} gets the fraction times ten. For example,
+        // 12.34 gives 12 and about 3.4.
+        if (string.IsNullOrEmpty(distanceFormat))
+            distanceText.text = DataClass.Instance.userData.bestDistanceEver.ToString();
+        else
+            distanceText.text = string.Format(distanceFormat, Mathf.Floor(DataClass.Instance.userData.bestDistanceEver),
+                (DataClass.Instance.userData.bestDistanceEver - Mathf.Floor(DataClass.Instance.userData.bestDistanceEver))*10);
+
+        // Uses >= so a run that ties the record also shows the mark. Both marks are optional.
+        if (scoreNewMark != null)
+            scoreNewMark.SetActive(DataClass.Instance.gameData.Score >= DataClass.Instance.userData.bestScoreEver);
+
+        if (distanceNewMar != null)
+            distanceNewMar.SetActive(DataClass.Instance.gameData.Distance >= DataClass.Instance.userData.bestDistanceEver);
+    }
+}

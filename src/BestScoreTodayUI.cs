@@ -1,0 +1,59 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BestScoreTodayUI : MonoBehaviour
+{
+    public Text scoreText;
+    public Text distanceText;
+
+    public string scoreFormat;
+    public string distanceFormat;
+
+    public GameObject scoreNewMark;
+    public GameObject distanceNewMar;
+
+    void OnEnable()
+    {
+        // Refreshes only once StartFlag.isStart is set. Enabling earlier leaves the texts
+        // unchanged.
+        if (!StartFlag.isStart)
+            return;
+
+        UpdateUI();
+    }
+
+    void OnDisable()
+    {
+        if (!StartFlag.isStart)
+            return;
+    }
+
+    /// <summary>
+    /// Shows today's bests, read once each time the object is enabled.
+    /// </summary>
+    void UpdateUI()
+    {
+        if (string.IsNullOrEmpty(scoreFormat))
+            scoreText.text = DataClass.Instance.userData.bestScoreToday.ToString();
+        else
+            scoreText.text = string.Format(
+                scoreFormat, DataClass.Instance.userData.bestScoreToday);
+
+        // With a format, {0} gets the whole part and {1} gets the fraction times ten. For example,
+        // 12.34 gives 12 and about 3.4.
+        if (string.IsNullOrEmpty(distanceFormat))
+            distanceText.text = DataClass.Instance.userData.bestDistanceToday.ToString();
+        else
+            distanceText.text = string.Format(
+                distanceFormat,
+                Mathf.Floor(DataClass.Instance.userData.bestDistanceToday),
+                (DataClass.Instance.userData.bestDistanceToday - Mathf.Floor(DataClass.Instance.userData.bestDistanceToday)) * 10);
+
+        // Uses >= so a tie with today's best also shows the mark. Marks are optional.
+        if (scoreNewMark != null)
+            scoreNewMark.SetActive(DataClass.Instance.gameData.Score >= DataClass.Instance.userData.bestScoreToday);
+
+        if (distanceNewMar != null)
+            distanceNewMar.SetActive(DataClass.Instance.gameData.Distance >= DataClass.Instance.userData.bestDistanceToday);
+    }
+}

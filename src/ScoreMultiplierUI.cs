@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScoreMultiplierUI : MonoBehaviour
+{
+    public Text scoreMultiText;
+
+    public string scoreMultiFormat;
+
+    void OnEnable()
+    {
+        if (!StartFlag.isStart)
+            return;
+
+        // Subscribes first, then pushes the current value, so the text is right at once and
+        // follows later changes.
+        DataClass.Instance.userData.OnScoreMultiplierChange.OnAction += UpdateUI;
+
+        UpdateUI(DataClass.Instance.userData.ScoreMultiplier);
+    }
+
+    void OnDisable()
+    {
+        if (!StartFlag.isStart)
+            return;
+
+        // Removes the handler added in OnEnable so a hidden object stops receiving changes.
+        DataClass.Instance.userData.OnScoreMultiplierChange.OnAction -= UpdateUI;
+    }
+
+    void UpdateUI(int num)
+    {
+        if (string.IsNullOrEmpty(scoreMultiFormat))
+            scoreMultiText.text = num.ToString();
+        else
+            scoreMultiText.text = string.Format(scoreMultiFormat, num);
+    }
+}
