@@ -183,7 +183,7 @@ public class CharControl : MonoBehaviour {
 	/// </summary>
 	void UpdateHeart(int num) {
 		if(num < oldHeart) { //damaged
-			DataClass.Instance.gameData.EnterGodMode();
+			DataClass.Instance.gameData.EnterGodMode(2f, 1f);
 			// Reaching zero hearts plays an extra sound before the regular hit sound.
 			if(num == 0) {
 				DCUtility.soundPopAtOrigin("ak");

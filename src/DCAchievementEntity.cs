@@ -74,7 +74,7 @@ public class DCAchievementEntity
     /// 実現度を上昇させる関数
     /// </summary>
     /// <param name="num">上昇させたい値</param>
-    public void Increase(double num)
+    public void Increase(double num = 1)
 	{
 		// Drops progress before the manager has started. Online achievements also drop it while
 		// not connected to Google Play.

@@ -55,7 +55,7 @@ public class ToasterMessage : MonoBehaviour
 				SetObject (uiMsg.transform);
 		}
 
-    public void SetSimpleMessage(string msg, float delayTime, bool isRealTime, string soundName = "")
+    public void SetSimpleMessage(string msg, float delayTime, bool isRealTime = false, string soundName = "")
     {
         // Delayed variants create a bare holder object. Nothing is queued until its timer calls
         // back into SetSimpleMessage.

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class StartFlag : MonoBehaviour {
+	public static bool isStart;
+}
