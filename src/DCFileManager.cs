@@ -8,7 +8,7 @@ using UnityEngine;
 
 /// <summary>
 /// The save files, as JSON in Application.persistentDataPath, one per name. Bodies are cached by
-/// name. Fields are kept as the engine's serializer keeps them: public or [SerializeField], not
+/// file. Fields are kept as the engine's serializer keeps them: public or [SerializeField], not
 /// [NonSerialized], not static or readonly; properties are not.
 /// </summary>
 public static class DCFileManager {
@@ -55,8 +55,8 @@ public static class DCFileManager {
 	/// no file.
 	/// </summary>
 	public static T readFileBodyT<T>(string name) where T : new() {
-		if (!cache.ContainsKey(name)) readFileBodyTo(name, new T());
-		return (T)cache[name].FileBody;
+		if (!cache.ContainsKey(PathOf(name))) readFileBodyTo(name, new T());
+		return (T)cache[PathOf(name)].FileBody;
 	}
 
 	/// <summary>
@@ -66,7 +66,7 @@ public static class DCFileManager {
 	public static void readFileBodyTo(string name, object body) {
 		string path = PathOf(name);
 		if (File.Exists(path)) JsonConvert.PopulateObject(File.ReadAllText(path), body, settings);
-		cache[name] = new DCFileData { FileBody = body };
+		cache[path] = new DCFileData { FileBody = body };
 	}
 
 	/// <summary>
@@ -74,10 +74,10 @@ public static class DCFileManager {
 	/// </summary>
 	public static void writeCacheFile(string name) {
 		Directory.CreateDirectory(Application.persistentDataPath);
-		File.WriteAllText(PathOf(name), Serialize(cache[name].FileBody));
+		File.WriteAllText(PathOf(name), Serialize(cache[PathOf(name)].FileBody));
 	}
 
 	public static DCFileData getFileData(string name) {
-		return cache[name];
+		return cache[PathOf(name)];
 	}
 }
