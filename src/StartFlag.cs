@@ -188,12 +188,9 @@ public class StartFlag : MonoBehaviour {
 		foreach (BoostOption.Option option in System.Enum.GetValues(typeof(BoostOption.Option))) {
 			BoostStatic boost = Hidden("boost", null).AddComponent<BoostStatic>();
 			boost.id = "boost" + (index++).ToString("00");
-			boost.boostName = option.ToString();
-			boost.boostDesc = option + "-desc";
 			boost.option.option = option;
 			boost.option.opValue = BoostValue(option);
 			boost.isNormal = boost.isRunning = true;
-			boost.buyCost = Cost(DCCostType.gem, 10);
 			boost.gameObject.SetActive(true);
 		}
 
