@@ -139,9 +139,6 @@ public class StartFlag : MonoBehaviour {
 		load.screenLoadTab = Child("tab", load.transform, typeof(DCTab)).GetComponent<DCTab>();
 		load.screenLoadTab.tabs = new GameObject[] { Child("loading", load.screenLoadTab.transform), Child("loaded", load.screenLoadTab.transform) };
 
-		SceneTransition transition = Prefab<SceneTransition>("transition");
-		transition.activeObj = Child("fade", transition.transform);
-
 		foreach (string name in new string[] { "rankFoldin", "rankFoldout" }) {
 			RankFoldControl fold = Prefab<RankFoldControl>(name);
 			fold.tag = "UIOverlap";
@@ -245,6 +242,10 @@ public class StartFlag : MonoBehaviour {
 		title.tag = "UIBase";
 		Child("StartGameUI", title.transform, typeof(StartGameUI));
 		Child("SelectGameUI", title.transform, typeof(SelectGameUI));
+		// The fade hides itself at its Start, until the exit starts it up again.
+		GameObject transition = Hidden("transition", anchor.transform);
+		transition.AddComponent<SceneTransition>().activeObj = Child("fade", transition.transform);
+		transition.SetActive(true);
 	}
 
 	/// <summary>
