@@ -89,5 +89,6 @@ public class InGameAction : MonoBehaviour {
         currentSelectArrow = num;
         // Type 0 maps to tab index -1, so no mark is selected.
         activeMarkTab.TabSelect(num - 1);
+        UpdateCoin(gd.CoinNum);
     }
 }

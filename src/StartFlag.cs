@@ -207,6 +207,10 @@ public class StartFlag : MonoBehaviour {
 			BackgroundStatic bg = Hidden(id, null).AddComponent<BackgroundStatic>();
 			bg.id = id;
 			bg.showcasePrefab = Child(id + "-showcase", holder, typeof(SpriteGroupRenderAnim), typeof(SpriteRenderer));
+			SpriteGroupRenderAnim group = bg.showcasePrefab.GetComponent<SpriteGroupRenderAnim>();
+			group.renders = new SpriteRenderer[] { bg.showcasePrefab.GetComponent<SpriteRenderer>() };
+			group.renders[0].sharedMaterial = new Material(Shader.Find("Sprites/Default"));
+			group.deactiveMat = new Material[] { new Material(Shader.Find("Sprites/Grayscale")) };
 			bg.playablePrefab = Child(id + "-playable", holder, typeof(BackgroundMove));
 			bg.gameObject.SetActive(true);
 		}
