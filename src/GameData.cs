@@ -402,6 +402,8 @@ public class GameData {
 		if(!boostList.Contains(boost))
 		{
 			boostList.Add(boost);
+			DataClass.Instance.userData.record.boostCount++;
+			DataClass.Instance.Achievement();
 			OnBoostChange.doAction();
 		}
 	}
