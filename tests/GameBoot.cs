@@ -19,6 +19,7 @@ static class GameBoot
 		GameControl.adPause = false;
 		DCAchievementOriginalData.dict = null;
 		DCAchievementOriginalData.list = null;
+		RankListUI.alreadyLoaded = null;
 		dataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
 		new GameObject("StartFlag").AddComponent<StartFlag>();

@@ -239,13 +239,13 @@ public class SystemTests
 		UserData u = GameBoot.Data.userData;
 		u.lastAttendanceDatePDT = PdtNow.Date.AddDays(-1).ToOADate();
 		u.bestScoreToday = 100;
-		RankListUI.alreadyLoaded = new[] { 1, 1 };
+		RankListUI.alreadyLoaded = new[] { 1, 1, 1, 1, 1 };
 		GameBoot.Data.CheckPDTDayPass();
 		Engine.Run(4.9f);
 		Assert.Equal(100, (long)u.bestScoreToday);
 		Engine.Run(0.2f);
 		Assert.Equal(0, (long)u.bestScoreToday);
-		Assert.Equal(new[] { 0, 0 }, RankListUI.alreadyLoaded);
+		Assert.Equal(new int[5], RankListUI.alreadyLoaded);
 		Assert.Equal(PdtNow.Date.ToOADate(), u.lastAttendanceDatePDT);
 	}
 
