@@ -10,7 +10,8 @@ using UnityEngine;
 public class NTPTime : MonoBehaviour {
 	public static NTPTime Instance;
 
-	public string timeUrl = "http://www.google.com";
+	// The device's setting GAME_TIME_URL points it elsewhere (a test at a server on this machine).
+	public string timeUrl = Environment.GetEnvironmentVariable("GAME_TIME_URL") ?? "http://www.google.com";
 
 	/// <summary>
 	/// True once a server time has been read.

@@ -22,6 +22,8 @@ static class GameBoot
 		RankListUI.alreadyLoaded = null;
 		dataDir = dataDir ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		// Network time points at a closed port of this machine: the game is offline unless a test serves it.
+		Environment.SetEnvironmentVariable("GAME_TIME_URL", "http://127.0.0.1:1/");
 		new GameObject("StartFlag").AddComponent<StartFlag>();
 		Engine.Frame();
 		return dataDir;
