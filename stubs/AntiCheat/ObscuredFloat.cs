@@ -35,7 +35,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public override int GetHashCode() { return InternalDecrypt().GetHashCode(); }
 
 		public override string ToString() { return InternalDecrypt().ToString(); }
-		public string ToString(string format) { return InternalDecrypt().ToString(format); }
 		public string ToString(string format, IFormatProvider provider) { return InternalDecrypt().ToString(format, provider); }
 	}
 }

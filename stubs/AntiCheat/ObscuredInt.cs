@@ -31,14 +31,12 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static implicit operator int(ObscuredInt value) { return value.InternalDecrypt(); }
 
 		public static ObscuredInt operator ++(ObscuredInt input) { return new ObscuredInt(input.InternalDecrypt() + 1); }
-		public static ObscuredInt operator --(ObscuredInt input) { return new ObscuredInt(input.InternalDecrypt() - 1); }
 
 		public bool Equals(ObscuredInt other) { return InternalDecrypt() == other.InternalDecrypt(); }
 		public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }
 		public override int GetHashCode() { return InternalDecrypt().GetHashCode(); }
 
 		public override string ToString() { return InternalDecrypt().ToString(); }
-		public string ToString(string format) { return InternalDecrypt().ToString(format); }
 		public string ToString(string format, IFormatProvider provider) { return InternalDecrypt().ToString(format, provider); }
 	}
 }

@@ -8,12 +8,11 @@ public class AndroidDialog
 	public static List<AndroidDialog> dialogs = new List<AndroidDialog>();
 
 	public string title;
-	public string message;
 	public event Action<AndroidDialogResult> ActionComplete;
 
 	public static AndroidDialog Create(string title, string message)
 	{
-		AndroidDialog dialog = new AndroidDialog { title = title, message = message };
+		AndroidDialog dialog = new AndroidDialog { title = title };
 		dialogs.Add(dialog);
 		UnityEngine.Debug.Log("[Dialog] " + title + ": " + message);
 		return dialog;
@@ -27,4 +26,4 @@ public class AndroidDialog
 	}
 }
 
-public enum AndroidDialogResult { YES, NO, CLOSED }
+public enum AndroidDialogResult { YES, NO }

@@ -171,4 +171,4 @@ public class GP_LeaderboardResult
 
 public enum GPBoardTimeSpan { ALL_TIME, WEEK, TODAY }
 
-public enum GPCollectionType { GLOBAL, FOLLOWERS }
+public enum GPCollectionType { GLOBAL }

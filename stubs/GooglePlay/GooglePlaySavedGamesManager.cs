@@ -1,5 +1,5 @@
 // Stand-in for the Google Play games plug-in's GooglePlaySavedGamesManager (saved games in the player's
-// cloud). There is no server: snapshots are kept in memory by name with their data text and description;
+// cloud). There is no server: snapshots are kept in memory by name with their data text;
 // the cover image is served as a PNG file of its size (the engine stand-in draws nothing, so it is blank)
 // from the system's temp folder. Results come at once; without a sign-in they fail.
 using System;
@@ -28,7 +28,7 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
 			Directory.CreateDirectory(dir);
 			string cover = Path.Combine(dir, name + ".png");
 			File.WriteAllBytes(cover, BlankPng(coverImage.width, coverImage.height));
-			GP_SnapshotMeta meta = new GP_SnapshotMeta { Description = description, CoverImageUrl = new Uri(cover).AbsoluteUri };
+			GP_SnapshotMeta meta = new GP_SnapshotMeta { CoverImageUrl = new Uri(cover).AbsoluteUri };
 			snapshots[name] = result.Snapshot = new GP_Snapshot { meta = meta, stringData = spanshotData };
 			result.IsSucceeded = true;
 		}
@@ -95,6 +95,5 @@ public class GP_Snapshot
 
 public class GP_SnapshotMeta
 {
-	public string Description;
 	public string CoverImageUrl;
 }

@@ -11,8 +11,6 @@ public static class PermissionPlugin
 {
 	public enum AndroidPermission
 	{
-		READ_EXTERNAL_STORAGE,
-		WRITE_EXTERNAL_STORAGE,
 		GET_ACCOUNTS
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for PlayMaker's action attributes (HutongGames.PlayMaker) that PMADManager carries: they only
-// describe the action for the editor, and keep what they are given.
+// describe the action for the editor.
 using System;
 
 namespace HutongGames.PlayMaker
@@ -17,28 +17,24 @@ namespace HutongGames.PlayMaker
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ActionCategoryAttribute : Attribute
 	{
-		public ActionCategory Category { get; private set; }
-		public ActionCategoryAttribute(ActionCategory category) { Category = category; }
+		public ActionCategoryAttribute(ActionCategory category) { }
 	}
 
 	[AttributeUsage(AttributeTargets.All)]
 	public sealed class TooltipAttribute : Attribute
 	{
-		public string Text { get; private set; }
-		public TooltipAttribute(string text) { Text = text; }
+		public TooltipAttribute(string text) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class ActionSectionAttribute : Attribute
 	{
-		public string Section { get; private set; }
-		public ActionSectionAttribute(string section) { Section = section; }
+		public ActionSectionAttribute(string section) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class UIHintAttribute : Attribute
 	{
-		public UIHint Hint { get; private set; }
-		public UIHintAttribute(UIHint hint) { Hint = hint; }
+		public UIHintAttribute(UIHint hint) { }
 	}
 }

@@ -11,8 +11,6 @@ namespace HutongGames.PlayMaker
 
 		object value;
 
-		public FsmVar() { }
-
 		public FsmVar(Type type, object value = null)
 		{
 			RealType = type;

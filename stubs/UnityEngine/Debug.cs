@@ -9,11 +9,7 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(Text(message)); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + Text(message)); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
 
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
@@ -33,7 +29,6 @@ namespace UnityEngine
 					return new TextAsset(File.ReadAllBytes(file + ext)) { name = Path.GetFileName(path) };
 			return null;
 		}
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 	}
 
@@ -41,11 +36,8 @@ namespace UnityEngine
 	{
 		readonly byte[] data;
 
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] bytes) { data = bytes; }
 
 		public string text { get { return Encoding.UTF8.GetString(data).TrimStart('\uFEFF'); } }
-		public byte[] bytes { get { return data; } }
 	}
 }

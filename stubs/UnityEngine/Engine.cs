@@ -182,10 +182,6 @@ namespace UnityEngine
 				ReplaceTransform(go, new RectTransform());
 				return go.m_transform;
 			}
-			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
-
 			Component c = (Component)Activator.CreateInstance(type, true);
 			go.Attach(c);
 			if (c is MonoBehaviour) FillNulls(c, 0);
@@ -319,12 +315,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// SendMessage (mode 0), BroadcastMessage (1: with active descendants), SendMessageUpwards (-1: with ancestors).
+		/// SendMessage (mode 0), BroadcastMessage (1: with active descendants).
 		internal static void Send(GameObject go, string name, object value, bool hasArg, SendMessageOptions options, int mode)
 		{
 			List<GameObject> targets = new List<GameObject>();
 			if (mode > 0) Collect(go, targets);
-			else if (mode < 0) for (Transform t = go.transform; t != null; t = t.parent) targets.Add(t.gameObject);
 			else targets.Add(go);
 			bool received = false;
 			foreach (GameObject target in targets)
@@ -425,7 +420,7 @@ namespace UnityEngine
 
 		/// Copies the object with its children and components; references inside the copy point at the copy.
 		/// Returns the map from each original object and component to its copy.
-		internal static Dictionary<Object, Object> CloneGameObject(GameObject src, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+		internal static Dictionary<Object, Object> CloneGameObject(GameObject src, Vector3? position, Quaternion? rotation)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceComparer.Instance);
 			GameObject root = CopyTree(src, null, map);
@@ -435,14 +430,8 @@ namespace UnityEngine
 			Transform rt = root.transform;
 			Vector3 worldPos = src.transform.position;
 			Quaternion worldRot = src.transform.rotation;
-			if (parent != null)
-			{
-				Unlink(rt);
-				rt.m_parent = parent;
-				Link(rt);
-			}
 			if (position.HasValue) { rt.position = position.Value; rt.rotation = rotation.Value; }
-			else if (parent == null || worldStays) { rt.position = worldPos; rt.rotation = worldRot; }
+			else { rt.position = worldPos; rt.rotation = worldRot; }
 			if (root.activeInHierarchy) Activate(root);
 			return map;
 		}

@@ -11,7 +11,6 @@ namespace UnityEngine
 		internal bool m_active = true;
 		string m_tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -36,8 +35,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		public string tag { get { return m_tag; } set { m_tag = value ?? "Untagged"; } }
 		public int layer { get; set; }
-
-		public bool CompareTag(string tag) { return m_tag == tag; }
 
 		public bool activeSelf { get { return m_active; } }
 		public bool activeInHierarchy
@@ -66,12 +63,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { object c = GetComponent(typeof(T)); return c == null ? default(T) : (T)c; }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type && !c.destroyed) return c;
-			return null;
-		}
 
 		public Component[] GetComponents(Type type)
 		{
@@ -80,7 +71,6 @@ namespace UnityEngine
 				if (type.IsInstanceOfType(c) && !c.destroyed) found.Add(c);
 			return found.ToArray();
 		}
-		public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
 
 		/// This object first, then its children depth first; inactive ones only when asked.
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
@@ -107,18 +97,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) { object c = GetComponentInChildren(typeof(T), includeInactive); return c == null ? default(T) : (T)c; }
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = m_transform; t != null; t = t.parent)
-			{
-				if (!t.gameObject.activeInHierarchy) continue;
-				Component c = t.gameObject.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-		public T GetComponentInParent<T>() { object c = GetComponentInParent(typeof(T)); return c == null ? default(T) : (T)c; }
-
 		static T[] Cast<T>(Component[] all)
 		{
 			T[] result = new T[all.Length];
@@ -132,15 +110,8 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, false, options, 0); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value, true, options, 0); }
 		/// The same on this object and every active descendant.
-		public void BroadcastMessage(string methodName) { Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, 1); }
-		public void BroadcastMessage(string methodName, object parameter) { Engine.Send(this, methodName, parameter, true, SendMessageOptions.RequireReceiver, 1); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, false, options, 1); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Engine.Send(this, methodName, parameter, true, options, 1); }
-		/// The same on this object and every ancestor.
-		public void SendMessageUpwards(string methodName) { Engine.Send(this, methodName, null, false, SendMessageOptions.RequireReceiver, -1); }
-		public void SendMessageUpwards(string methodName, object value) { Engine.Send(this, methodName, value, true, SendMessageOptions.RequireReceiver, -1); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, null, false, options, -1); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, value, true, options, -1); }
 
 		/// An active object by name, or by a path of names ("a/b"; a leading "/" starts at a root).
 		public static GameObject Find(string name)
@@ -168,15 +139,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.AllObjects())
 				if (go.m_tag == tag && go.activeInHierarchy) return go;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Engine.AllObjects())
-				if (go.m_tag == tag && go.activeInHierarchy) found.Add(go);
-			return found.ToArray();
 		}
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return IsNull(this) ? "null" : name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && IsNull(this); }
 		public override int GetHashCode() { return instanceId; }
@@ -28,20 +26,12 @@ namespace UnityEngine
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		// Instantiate: a GameObject or a component's GameObject is copied with its children and components.
-		public static Object Instantiate(Object original) { return Clone(original, null, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Clone(original, parent, false, null, null); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Clone(original, parent, instantiateInWorldSpace, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, position, rotation); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Clone(original, parent, true, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false, null, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false, null, null); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, position, rotation); }
+		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, null); }
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, position, rotation); }
 
-		static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+		static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject go = original as GameObject;
@@ -54,7 +44,7 @@ namespace UnityEngine
 				return copy;
 			}
 			GameObject src = go != null ? go : comp.gameObject;
-			return Engine.CloneGameObject(src, parent, worldStays, position, rotation)[original];
+			return Engine.CloneGameObject(src, position, rotation)[original];
 		}
 
 		/// Destroys at the end of the current frame (or after t seconds of scaled time).
@@ -62,7 +52,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
 
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
 		/// Keeps the object over level loads. The stand-in has one scene and never unloads it, so every object already stays.
 		public static void DontDestroyOnLoad(Object target) { }

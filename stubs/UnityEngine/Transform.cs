@@ -28,13 +28,8 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 lossyScale { get { return m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale); } }
-
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		/// Local point to world.
 		public Vector3 TransformPoint(Vector3 p)
@@ -52,27 +47,14 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-		public void Translate(float x, float y, float z, Space relativeTo = Space.Self) { Translate(new Vector3(x, y, z), relativeTo); }
-
 		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
 		{
 			Quaternion q = Quaternion.Euler(eulers);
 			if (relativeTo == Space.Self) localRotation = localRotation * q;
-			else rotation = q * rotation;
 		}
-		public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
 
 		/// Setting the parent keeps the world position, rotation and scale.
 		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-
-		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 
 		public void SetParent(Transform parent) { SetParent(parent, true); }
 
@@ -102,14 +84,12 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		public int GetSiblingIndex() { return Engine.Siblings(this).IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
 			List<Transform> list = Engine.Siblings(this);
 			list.Remove(this);
 			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		/// A child by name, or by a path of names ("a/b").
@@ -125,13 +105,6 @@ namespace UnityEngine
 				t = next;
 			}
 			return t;
-		}
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (Transform t = this; t != null; t = t.m_parent)
-				if (t == parent) return true;
-			return false;
 		}
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }

@@ -1,10 +1,9 @@
 // Stand-in for the engine's WWW (UnityEngine): fetches a file:// or http(s) address when made (the download is done at
-// once; `yield return www` goes on the next frame); text, bytes, texture, error and the response headers.
+// once; `yield return www` goes on the next frame); bytes, texture, error and the response headers.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -16,7 +15,6 @@ namespace UnityEngine
 		public byte[] bytes { get; private set; }
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public Dictionary<string, string> responseHeaders { get; private set; }
 
 		public WWW(string url)
@@ -47,8 +45,6 @@ namespace UnityEngine
 				if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
 		}
-
-		public string text { get { return Encoding.UTF8.GetString(bytes).TrimStart('\uFEFF'); } }
 
 		/// A texture of the downloaded image's size (PNG or JPEG header); not an image gives the engine's 8x8 stand-in.
 		public Texture2D texture

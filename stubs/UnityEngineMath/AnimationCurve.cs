@@ -11,7 +11,6 @@ namespace UnityEngine
 		public float inTangent;
 		public float outTangent;
 
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = 0f; outTangent = 0f; }
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
 			this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
@@ -29,8 +28,6 @@ namespace UnityEngine
 			this.keys = (Keyframe[])keys.Clone();
 			Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time));
 		}
-
-		public int length { get { return keys.Length; } }
 
 		/// A straight line from (timeStart, valueStart) to (timeEnd, valueEnd).
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)

@@ -1,4 +1,4 @@
-// Stand-in for the engine's Animator (UnityEngine): no clips or state graph; it remembers the state played on each layer, layer weights and parameters.
+// Stand-in for the engine's Animator (UnityEngine): no clips or state graph; it remembers the state played on each layer and parameters.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -27,7 +27,6 @@ namespace UnityEngine
 		// Runtime state, not serialized: a copy made by Instantiate starts with none, as in the engine.
 		Dictionary<int, string> layerState;
 		Dictionary<int, float> layerTime;
-		Dictionary<int, float> layerWeight;
 		Dictionary<string, object> parameters;
 
 		/// A stable hash of the name (FNV-1a); the name is remembered so a state played by hash keeps its name.
@@ -77,19 +76,7 @@ namespace UnityEngine
 			parameters[name] = value;
 		}
 
-		public void SetLayerWeight(int layerIndex, float weight)
-		{
-			if (layerWeight == null) layerWeight = new Dictionary<int, float>();
-			layerWeight[layerIndex] = weight;
-		}
-
-		/// The base layer weighs 1 and other layers 0 until set.
-		public float GetLayerWeight(int layerIndex)
-		{
-			float w;
-			if (layerWeight != null && layerWeight.TryGetValue(layerIndex, out w)) return w;
-			return layerIndex == 0 ? 1f : 0f;
-		}
+		public void SetLayerWeight(int layerIndex, float weight) { }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{

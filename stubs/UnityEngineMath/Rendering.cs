@@ -40,7 +40,6 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; }
@@ -50,7 +49,7 @@ namespace UnityEngine
 		/// A sprite showing rect (pixels) of texture; pivot is relative (0..1) in the rect.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
+			return new Sprite { rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit };
 		}
 
 		/// Local bounds in world units, around the pivot.
@@ -71,7 +70,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material sharedMaterial;
 
 		/// This renderer's own material: when the shared one is not yet its own, the first read replaces it
@@ -121,6 +119,5 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 }

@@ -80,7 +80,6 @@ namespace UnityEngine.UI
 	{
 		public Vector3 position;
 		public Color32 color;
-		public Vector2 uv0;
 	}
 
 	/// An effect that edits the vertices of the Graphic on its object when its mesh is built (no mesh is built here).
