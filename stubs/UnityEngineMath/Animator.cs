@@ -76,6 +76,7 @@ namespace UnityEngine
 			parameters[name] = value;
 		}
 
+		// There are no clips to blend, so a layer's weight acts on nothing.
 		public void SetLayerWeight(int layerIndex, float weight) { }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)

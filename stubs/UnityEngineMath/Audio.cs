@@ -15,6 +15,7 @@ namespace UnityEngine
 		public float pitch = 1f;
 		public bool loop;
 
+		// No audio output: the sound is not played.
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 }
