@@ -53,13 +53,12 @@ public class LeftTimeToPDTUI : MonoBehaviour
 
             if (leftTime > 3600f)
             {
-                // Example: 5000 s gives "1:23:20". Seconds are formatted from a float, so
-                // fractions are rounded.
-                leftTimeText.text = string.Format("{0}:{1:00}:{2:00}", Mathf.FloorToInt(leftTime / 3600f), Mathf.FloorToInt(leftTime / 60f) % 60, leftTime % 60f);
+                // Example: 5000 s gives "1:23:20". Seconds are whole, as minutes and hours are.
+                leftTimeText.text = string.Format("{0}:{1:00}:{2:00}", Mathf.FloorToInt(leftTime / 3600f), Mathf.FloorToInt(leftTime / 60f) % 60, Mathf.FloorToInt(leftTime) % 60);
             }
             else
             {
-                leftTimeText.text = string.Format("{0:00}:{1:00}", Mathf.FloorToInt(leftTime / 60f) % 60, leftTime % 60f);
+                leftTimeText.text = string.Format("{0:00}:{1:00}", Mathf.FloorToInt(leftTime / 60f) % 60, Mathf.FloorToInt(leftTime) % 60);
             }
 
             // The gauge grows from 0 at the reset toward 1 just before the next reset.

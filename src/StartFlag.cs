@@ -246,9 +246,10 @@ public class StartFlag : MonoBehaviour {
 		title.tag = "UIBase";
 		Child("StartGameUI", title.transform, typeof(StartGameUI));
 		Child("SelectGameUI", title.transform, typeof(SelectGameUI));
-		// The fade hides itself at its Start, until the exit starts it up again.
+		// The transition hides itself with its fade at its Start, until the exit starts it up again.
 		GameObject transition = Hidden("transition", anchor.transform);
-		transition.AddComponent<SceneTransition>().activeObj = Child("fade", transition.transform);
+		transition.AddComponent<SceneTransition>().activeObj = transition;
+		Child("fade", transition.transform);
 		transition.SetActive(true);
 	}
 

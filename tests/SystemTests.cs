@@ -85,6 +85,7 @@ public class SystemTests
 		Engine.Run(0.5f);
 		Assert.True(File.Exists(Path.Combine(dir, "userData.json")));
 		Assert.Equal("Saved, exiting the game.", Toast());
+		Assert.True(Anchor.Find("transition/fade").gameObject.activeInHierarchy);
 		Assert.False(Application.isQuitting);
 		Engine.Run(0.6f);
 		Assert.True(Application.isQuitting);
@@ -292,6 +293,9 @@ public class SystemTests
 		Assert.Equal("1:23:20", ui.leftTimeText.text);
 		Engine.Run(0.6f);
 		Assert.Equal("01:40", ui.leftTimeText.text);
+		GameBoot.Data.timeDiffToPDT = DateTime.Now - DateTime.Today.AddDays(1).AddSeconds(-5039.991);
+		Engine.Run(1.1f);
+		Assert.Equal("1:23:59", ui.leftTimeText.text);
 	}
 
 	[Fact]

@@ -1,42 +1,22 @@
-// Stand-in for the Anti-Cheat plug-in's ObscuredInt (CodeStage.AntiCheat.ObscuredTypes): an int kept
-// XOR-hidden in memory. The key and the hidden value are [SerializeField] fields, so the save keeps them;
-// a default(ObscuredInt) (key 0, hidden 0) reads as 0.
+// Stand-in for the Anti-Cheat plug-in's ObscuredInt (CodeStage.AntiCheat.ObscuredTypes): the game uses it as the
+// int it holds. The value is its one [SerializeField] field, so the save keeps it; a default reads as 0.
 using System;
 using UnityEngine;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	[Serializable]
-	public struct ObscuredInt : IEquatable<ObscuredInt>, IFormattable
+	public struct ObscuredInt : IFormattable
 	{
-		static int cryptoKey = 444444;
-
 		[SerializeField]
-		int currentCryptoKey;
-		[SerializeField]
-		int hiddenValue;
+		int value;
 
-		ObscuredInt(int value)
-		{
-			currentCryptoKey = cryptoKey;
-			hiddenValue = value ^ cryptoKey;
-		}
+		public static implicit operator ObscuredInt(int value) { return new ObscuredInt { value = value }; }
+		public static implicit operator int(ObscuredInt obscured) { return obscured.value; }
 
-		int InternalDecrypt()
-		{
-			return hiddenValue ^ currentCryptoKey;
-		}
+		public static ObscuredInt operator ++(ObscuredInt input) { return input.value + 1; }
 
-		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
-		public static implicit operator int(ObscuredInt value) { return value.InternalDecrypt(); }
-
-		public static ObscuredInt operator ++(ObscuredInt input) { return new ObscuredInt(input.InternalDecrypt() + 1); }
-
-		public bool Equals(ObscuredInt other) { return InternalDecrypt() == other.InternalDecrypt(); }
-		public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }
-		public override int GetHashCode() { return InternalDecrypt().GetHashCode(); }
-
-		public override string ToString() { return InternalDecrypt().ToString(); }
-		public string ToString(string format, IFormatProvider provider) { return InternalDecrypt().ToString(format, provider); }
+		public override string ToString() { return value.ToString(); }
+		public string ToString(string format, IFormatProvider provider) { return value.ToString(format, provider); }
 	}
 }

@@ -1,22 +1,19 @@
 // Stand-in for the Anti-Cheat plug-in's ObscuredString (CodeStage.AntiCheat.ObscuredTypes): the game only
-// uses its EncryptDecrypt, which XORs each character with a fixed key, so applying it twice gives the input.
+// uses its EncryptDecrypt, to key the save's flags. Here it reverses the string: the same id gives the same
+// key, and applying it twice gives the input back.
+using System;
+
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	public sealed class ObscuredString
 	{
-		static string cryptoKey = "4441";
-
 		ObscuredString() { }
 
 		public static string EncryptDecrypt(string value)
 		{
-			if (string.IsNullOrEmpty(value))
-				return string.Empty;
-
-			char[] result = new char[value.Length];
-			for (int i = 0; i < value.Length; i++)
-				result[i] = (char)(value[i] ^ cryptoKey[i % cryptoKey.Length]);
-			return new string(result);
+			char[] chars = value.ToCharArray();
+			Array.Reverse(chars);
+			return new string(chars);
 		}
 	}
 }
