@@ -34,9 +34,9 @@ public class AchieveMultyOriginalData : DCAchievementOriginalData
     /// <returns></returns>
     public override string GetAchieveDesc()
     {
-        // If the entity is missing, goal stays 0 and the text shows 0 rather than goalStep.
+        // If the entity is missing, the text shows goalStep.
         if (DCAchievementManager.Instance != null) {
-            double goal = 0;
+            double goal = this.goalStep;
             DCAchievementEntity ent = DCAchievementManager.Instance.GetAchieveEntityByName(achieveName);
             if (ent != null)
             {

@@ -40,7 +40,7 @@ public class AchievePowOriginalData : DCAchievementOriginalData
     {
         if (DCAchievementManager.Instance != null)
         {
-            double goal = 0;
+            double goal = this.goalStep;
             DCAchievementEntity ent = DCAchievementManager.Instance.GetAchieveEntityByName(achieveName);
             if (ent != null)
             {

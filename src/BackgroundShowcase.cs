@@ -42,6 +42,7 @@ public class BackgroundShowcase : MonoBehaviour {
 				var effectObj = PoolManagerUtility.Spawn(string.Empty, PrefabProvider.Instance.GetPrefabObject("tadaEffect"), "UIAnchor") as RectTransform;
 				effectObj.RectToFill(20f);
 				currentBGObj.GetComponent<SpriteGroupRenderAnim>().SetColor(Color.white,true);
+				newBGIsActive = true;
 			}
 			return;
 		}

@@ -35,13 +35,13 @@ public class BestScoreEverUI : MonoBehaviour
         else
             scoreText.text = string.Format( scoreFormat, DataClass.Instance.userData.bestScoreEver );
 
-        // With a format, {0} gets the whole part and {1} gets the fraction times ten. For example,
-        // 12.34 gives 12 and about 3.4.
+        // With a format, {0} gets the whole part and {1} the tenths, both rounded to a tenth. For
+        // example, 12.34 gives 12 and 3.
         if (string.IsNullOrEmpty(distanceFormat))
             distanceText.text = DataClass.Instance.userData.bestDistanceEver.ToString();
         else
-            distanceText.text = string.Format(distanceFormat, Mathf.Floor(DataClass.Instance.userData.bestDistanceEver),
-                (DataClass.Instance.userData.bestDistanceEver - Mathf.Floor(DataClass.Instance.userData.bestDistanceEver))*10);
+            distanceText.text = string.Format(distanceFormat, Mathf.Floor(Mathf.Round(DataClass.Instance.userData.bestDistanceEver * 10f) / 10f),
+                Mathf.Round(DataClass.Instance.userData.bestDistanceEver * 10f) % 10f);
 
         // Uses >= so a run that ties the record also shows the mark. Both marks are optional.
         if (scoreNewMark != null)

@@ -39,15 +39,15 @@ public class BestScoreRunningEverUI : MonoBehaviour
             scoreText.text = string.Format(
                 scoreFormat, DataClass.Instance.userData.bestRunningScoreEver);
 
-        // With a format, {0} gets the whole part and {1} gets the fraction times ten. For example,
-        // 7.5 gives 7 and 5.
+        // With a format, {0} gets the whole part and {1} the tenths, both rounded to a tenth. For
+        // example, 7.5 gives 7 and 5.
         if (string.IsNullOrEmpty(distanceFormat))
             distanceText.text = DataClass.Instance.userData.bestRunningDistanceEver.ToString();
         else
             distanceText.text = string.Format(
                 distanceFormat, 
-                Mathf.Floor(DataClass.Instance.userData.bestRunningDistanceEver),
-                (DataClass.Instance.userData.bestRunningDistanceEver - Mathf.Floor(DataClass.Instance.userData.bestRunningDistanceEver))*10);
+                Mathf.Floor(Mathf.Round(DataClass.Instance.userData.bestRunningDistanceEver * 10f) / 10f),
+                Mathf.Round(DataClass.Instance.userData.bestRunningDistanceEver * 10f) % 10f);
 
         // Uses >= so ties also show the mark. Either mark may be left unassigned.
         if (scoreNewMark != null)

@@ -39,15 +39,15 @@ public class BestScoreRunningTodayUI : MonoBehaviour
             scoreText.text = string.Format(
                 scoreFormat, DataClass.Instance.userData.bestRunningScoreToday);
 
-        // With a format, {0} gets the whole part and {1} gets the fraction times ten. For example,
-        // 3.25 gives 3 and about 2.5.
+        // With a format, {0} gets the whole part and {1} the tenths, both rounded to a tenth. For
+        // example, 3.27 gives 3 and 3.
         if (string.IsNullOrEmpty(distanceFormat))
             distanceText.text = DataClass.Instance.userData.bestRunningDistanceToday.ToString();
         else
             distanceText.text = string.Format(
                 distanceFormat,
-                Mathf.Floor(DataClass.Instance.userData.bestRunningDistanceToday),
-                (DataClass.Instance.userData.bestRunningDistanceToday - Mathf.Floor(DataClass.Instance.userData.bestRunningDistanceToday)) * 10);
+                Mathf.Floor(Mathf.Round(DataClass.Instance.userData.bestRunningDistanceToday * 10f) / 10f),
+                Mathf.Round(DataClass.Instance.userData.bestRunningDistanceToday * 10f) % 10f);
 
         // Uses >= so matching today's best also shows the mark. Marks are optional.
         if (scoreNewMark != null)

@@ -39,15 +39,15 @@ public class BestScoreTodayUI : MonoBehaviour
             scoreText.text = string.Format(
                 scoreFormat, DataClass.Instance.userData.bestScoreToday);
 
-        // With a format, {0} gets the whole part and {1} gets the fraction times ten. For example,
-        // 12.34 gives 12 and about 3.4.
+        // With a format, {0} gets the whole part and {1} the tenths, both rounded to a tenth. For
+        // example, 12.34 gives 12 and 3.
         if (string.IsNullOrEmpty(distanceFormat))
             distanceText.text = DataClass.Instance.userData.bestDistanceToday.ToString();
         else
             distanceText.text = string.Format(
                 distanceFormat,
-                Mathf.Floor(DataClass.Instance.userData.bestDistanceToday),
-                (DataClass.Instance.userData.bestDistanceToday - Mathf.Floor(DataClass.Instance.userData.bestDistanceToday)) * 10);
+                Mathf.Floor(Mathf.Round(DataClass.Instance.userData.bestDistanceToday * 10f) / 10f),
+                Mathf.Round(DataClass.Instance.userData.bestDistanceToday * 10f) % 10f);
 
         // Uses >= so a tie with today's best also shows the mark. Marks are optional.
         if (scoreNewMark != null)

@@ -124,9 +124,9 @@ public class BoostStatic : MonoBehaviour {
 				}
 			}
 			
-			// Filtering follows the mode stored in gameData, not the gameMode argument, and
-			// dereferences DataClass.Instance without a null check.
-			switch(DataClass.Instance.gameData.gameMode)
+			// Filtering follows the mode stored in gameData, or the gameMode argument while there
+			// is no data yet.
+			switch(gameData == null ? gameMode : gameData.gameMode)
 			{
 			case DCGameMode.Normal:
                 // With no last distance, grave boosts cannot apply, so the draw is discarded and

@@ -314,6 +314,10 @@ public class DataClass : MonoBehaviour
 		// Runs before the records are updated.
 		gameData.SetPlayerPassFlag();
 
+		// The day check runs before this run's records are written, so a day rollover found here
+		// clears only the earlier day's bests.
+		CheckPDTDayPass ();
+
 		switch (gameData.gameMode) {
 		case DCGameMode.Normal:
 			// One gem for every 2 units of distance run this time, rounded up. With startDist 100
@@ -365,9 +369,6 @@ public class DataClass : MonoBehaviour
 		gameData.retryNum = 0;
 		gameData.isGodTime = false;
 		gameData.dontMove = false;
-		// The day check runs before this run's gems are added and before the upload. A day
-		// rollover found here wipes the daily bests that were just written above.
-		CheckPDTDayPass ();
 
 		// Gems are added to the stored total here, but nothing in this method saves the file;
 		// SaveUserData does that.

@@ -57,9 +57,9 @@ public class DialogueLoad : DCAnimateClose {
 				DataClass.Instance.userData = df.FileBody as UserData;
 			} catch {
 				Application.Quit();
+				return;
 			}
 			
-			// Execution continues to this event after the catch as well.
 			GameControl.Instance.fsm.SendEvent ("GB_LOAD");
 			GameObjectProvider.Instance.KillObject(gameObject);
 		}
@@ -69,17 +69,23 @@ public class DialogueLoad : DCAnimateClose {
 	}
 
 	/// <summary>
-	/// Tab 0 shows while the download runs; tab 1 is selected once the screenshot is ready.
+	/// Tab 0 shows while the download runs; tab 1 is selected once the screenshot is ready. A failed
+	/// download leaves tab 0.
 	/// </summary>
 	IEnumerator LoadSnapshot(string url) {
 		WWW www = new WWW(url);
 		yield return www;
+		if (!string.IsNullOrEmpty(www.error)) {
+			www.Dispose();
+			yield break;
+		}
 		Sprite spr = new Sprite ();
 		// The pivot is the bottom-left corner, at 48 pixels per unit.
 		spr = Sprite.Create (www.texture, 
 		                     new Rect (0, 0, www.texture.width, www.texture.height),
       		                 new Vector2 (0f, 0f), 48);
 		screenshot.sprite = spr;
+		www.Dispose();
 		
 		screenLoadTab.TabSelect (1);
 	}

@@ -283,8 +283,9 @@ public class GameControl : MonoBehaviour {
 			GameObject tmpEffect = PoolManagerUtility.Spawn("", PrefabProvider.Instance.GetPrefabObject("ptc-explo"), followTarget.position, Quaternion.identity, null);
 		}		
 		
-		// followTarget is dereferenced here whether or not CharAnchor was found.
-		SplashEffectControl.NewEffect(followTarget.position, duration, 10, range / 3, range, repeat, damage);
+		// The splash is centred on the archer, so there is none without CharAnchor.
+		if (followTarget != null)
+			SplashEffectControl.NewEffect(followTarget.position, duration, 10, range / 3, range, repeat, damage);
 	}
 
 	public void ForceDestroyTarget(float range, float duration, GameObject ExploPrefab, int repeat, int damage = 0)	{
@@ -295,7 +296,8 @@ public class GameControl : MonoBehaviour {
 		Transform followTarget = null;
 		if(followObj != null)
 			followTarget = followObj.transform;
-
+		if (followTarget == null)
+			return;
 
 		GameObject tmpEffectB = PoolManagerUtility.Spawn("", ExploPrefab, followTarget.position, Quaternion.identity, null);
 

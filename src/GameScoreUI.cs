@@ -80,9 +80,9 @@ public class GameScoreUI : MonoBehaviour {
         if(string.IsNullOrEmpty(distanceFormat)){
             distanceText.text = distInMeter.ToString();
         }else{
-            // The format gets {0} as the whole metres and {1} as the fraction times ten, so 12.37
-            // gives 12 and about 3.7; a format like "{0}.{1:0}" shows one decimal.
-            distanceText.text = string.Format(distanceFormat, Mathf.Floor(distInMeter), (distInMeter - Mathf.Floor(distInMeter)) * 10);
+            // The format gets {0} as the whole metres and {1} as the tenths, both rounded to a tenth,
+            // so 12.37 gives 12 and 4, and 12.96 gives 13 and 0; a format like "{0}.{1:0}" shows one decimal.
+            distanceText.text = string.Format(distanceFormat, Mathf.Floor(Mathf.Round(distInMeter * 10f) / 10f), Mathf.Round(distInMeter * 10f) % 10f);
         }
     }
 

@@ -43,13 +43,12 @@ public class GradientText : BaseVertexEffect
                     bottomY = y;
                 }
             }
-            // If every vertex shares one coordinate this is zero and the Lerp factor becomes a
-            // division by zero.
+            // If every vertex shares one coordinate this is zero, and every vertex takes bottomColor.
             float uiElementHeight = topY - bottomY;
             for (int j = 0; j < count; j++)
             {
                 UIVertex uiVertex = vertexList[j];
-                uiVertex.color = Color32.Lerp(bottomColor, topColor, (uiVertex.position.x - bottomY) / uiElementHeight);
+                uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight == 0f ? 0f : (uiVertex.position.x - bottomY) / uiElementHeight);
                 vertexList[j] = uiVertex;
             }
         }
@@ -74,7 +73,7 @@ public class GradientText : BaseVertexEffect
             for (int j = 0; j < count; j++)
             {
                 UIVertex uiVertex = vertexList[j];
-                uiVertex.color = Color32.Lerp(bottomColor, topColor, (uiVertex.position.y - bottomY) / uiElementHeight);
+                uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight == 0f ? 0f : (uiVertex.position.y - bottomY) / uiElementHeight);
                 vertexList[j] = uiVertex;
             }
         }

@@ -28,14 +28,14 @@ public class LastScoreRunningUI : MonoBehaviour
                 scoreText.text = string.Format(scoreFormat, DataClass.Instance.userData.lastRunningScore);
         }
 
-        // With a format, {0} gets the whole part and {1} gets the fraction times ten. For example,
-        // 4.6 gives 4 and about 6.
+        // With a format, {0} gets the whole part and {1} the tenths, both rounded to a tenth. For
+        // example, 4.6 gives 4 and 6.
         if (string.IsNullOrEmpty(distanceFormat))
             distanceText.text = DataClass.Instance.userData.lastRunningDistance.ToString();
         else
             distanceText.text = string.Format(
                 distanceFormat,
-                Mathf.Floor(DataClass.Instance.userData.lastRunningDistance),
-                (DataClass.Instance.userData.lastRunningDistance - Mathf.Floor(DataClass.Instance.userData.lastRunningDistance)) * 10);
+                Mathf.Floor(Mathf.Round(DataClass.Instance.userData.lastRunningDistance * 10f) / 10f),
+                Mathf.Round(DataClass.Instance.userData.lastRunningDistance * 10f) % 10f);
     }
 }

@@ -29,14 +29,14 @@ public class LastScoreUI : MonoBehaviour
                 scoreText.text = string.Format(scoreFormat, DataClass.Instance.userData.lastScore);
         }
 
-        // With a format, {0} gets the whole part and {1} gets the fraction times ten. For example,
-        // 9.1 gives 9 and about 1.
+        // With a format, {0} gets the whole part and {1} the tenths, both rounded to a tenth. For
+        // example, 9.1 gives 9 and 1.
         if (string.IsNullOrEmpty(distanceFormat))
             distanceText.text = DataClass.Instance.userData.lastDistance.ToString();
         else
             distanceText.text = string.Format(
                 distanceFormat, 
-                Mathf.Floor(DataClass.Instance.userData.lastDistance),
-                (DataClass.Instance.userData.lastDistance - Mathf.Floor(DataClass.Instance.userData.lastDistance))*10);
+                Mathf.Floor(Mathf.Round(DataClass.Instance.userData.lastDistance * 10f) / 10f),
+                Mathf.Round(DataClass.Instance.userData.lastDistance * 10f) % 10f);
     }
 }

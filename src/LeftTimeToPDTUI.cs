@@ -35,6 +35,7 @@ public class LeftTimeToPDTUI : MonoBehaviour
 
     void Update()
     {
+        if (DataClass.Instance == null) return;
         if (Time.realtimeSinceStartup >= nextUpdateTime)
         {
             nextUpdateTime = Time.realtimeSinceStartup + updateInterval;

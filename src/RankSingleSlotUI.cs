@@ -15,7 +15,8 @@ public class RankSingleSlotUI : RankSlotUI {
         }
         else
         {
-            switch (rank)
+            // 11th to 13th take "th"; otherwise the last digit decides, as in 21st or 102nd.
+            switch (rank % 100 >= 11 && rank % 100 <= 13 ? 0 : rank % 10)
             {
                 case 1: rankText.text = string.Format("{0}<color=white><size=18>st</size></color>", rank); break;
                 case 2: rankText.text = string.Format("{0}<color=white><size=18>nd</size></color>", rank); break;

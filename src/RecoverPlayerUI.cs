@@ -75,6 +75,7 @@ public class RecoverPlayerUI : MonoBehaviour
             return;
 
         // ADFinished removes this handler itself, so each video show handles exactly one result.
+        RewardVideoControl.OnADFinished.OnAction -= ADFinished;
         RewardVideoControl.OnADFinished.OnAction += ADFinished;
         RewardVideoControl.ShowVideo();
     }
@@ -83,8 +84,9 @@ public class RecoverPlayerUI : MonoBehaviour
     {
         RewardVideoControl.OnADFinished.OnAction -= ADFinished;
 
-        // A false result changes nothing and leaves the offer and countdown running.
-        if (result)
+        // A false result changes nothing and leaves the offer and countdown running; once the
+        // offer is over, a finished video changes nothing either.
+        if (result && !isDone)
         {
             DataClass.Instance.gameData.retryNum ++;
             isDone = true;

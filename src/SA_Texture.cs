@@ -7,7 +7,7 @@ public class SA_Texture : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		// Gives this renderer its own material copy, so setting texture changes no other object.
-		GetComponent<Renderer> ().material =  new Material(GetComponent<Renderer> ().material);
+		GetComponent<Renderer> ().material =  new Material(GetComponent<Renderer> ().sharedMaterial);
 	}
 
 

@@ -244,6 +244,12 @@ public class FieldTests
 		Engine.Run(0.1f);
 		Assert.False(target.gameObject.activeSelf);
 		Assert.Equal(10, gd.Score);
+		// Without the archer there is nothing to centre a splash on.
+		int splashes = Object.FindObjectsOfType<SplashEffectControl>().Length;
+		Object.DestroyImmediate(GameObject.FindGameObjectWithTag("CharAnchor"));
+		GameControl.Instance.ForceDestroyTarget(5f, 0.1f, 5, damage);
+		GameControl.Instance.ForceDestroyTarget(5f, 0.1f, null, 5, damage);
+		Assert.Equal(splashes, Object.FindObjectsOfType<SplashEffectControl>().Length);
 	}
 
 	[Fact]

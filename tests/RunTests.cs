@@ -159,6 +159,11 @@ public class RunTests : IDisposable
 		BoostStatic.normalList.ForEach(b => b.selectWeight = 0);
 		Boost(O.Reflect).selectWeight = 1;
 		Assert.Equal(O.Reflect, BoostStatic.ChooseRandomBoost(M.Normal).option.option);
+		// Before the data exists the draw still gives a boost.
+		DataClass data = D;
+		DataClass.Instance = null;
+		Assert.Equal(O.Reflect, BoostStatic.ChooseRandomBoost(M.Normal).option.option);
+		DataClass.Instance = data;
 	}
 
 	[Theory]
@@ -323,11 +328,12 @@ public class RunTests : IDisposable
 	}
 
 	[Theory]
-	[InlineData(0, 15f)]
-	[InlineData(1, 0f)]
+	[InlineData(0, 20f)]
+	[InlineData(1, 15f)]
 	public void ANewDayClearsTodaysBests(int daysAgo, float today)
 	{
 		Day(daysAgo);
+		U.bestDistanceToday = 20f;
 		Play(M.Normal);
 		G.Distance = 15f;
 		D.GameEnd();

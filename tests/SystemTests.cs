@@ -296,6 +296,14 @@ public class SystemTests
 		GameBoot.Data.timeDiffToPDT = DateTime.Now - DateTime.Today.AddDays(1).AddSeconds(-5039.991);
 		Engine.Run(1.1f);
 		Assert.Equal("1:23:59", ui.leftTimeText.text);
+		// Without the data the countdown waits.
+		var log = new StringWriter();
+		TextWriter stdout = Console.Out;
+		Console.SetOut(log);
+		DataClass data = GameBoot.Data;
+		DataClass.Instance = null;
+		try { Engine.Run(1.1f); } finally { Console.SetOut(stdout); DataClass.Instance = data; }
+		Assert.Equal("", log.ToString());
 	}
 
 	[Fact]
