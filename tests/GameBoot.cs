@@ -30,4 +30,13 @@ static class GameBoot
 	}
 
 	public static DataClass Data { get { return DataClass.Instance; } }
+
+	/// <summary>What the engine logs while the action runs.</summary>
+	public static string Logged(Action action)
+	{
+		TextWriter old = Console.Out, log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(old); }
+		return log.ToString();
+	}
 }

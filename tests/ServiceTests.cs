@@ -31,14 +31,6 @@ public class ServiceTests : IDisposable
 
 	static void SignIn() { SocialManager.Instance.SignToSocialAction(null); Engine.Run(0.05f); }
 
-	static string Logged(Action action)
-	{
-		TextWriter old = Console.Out, log = new StringWriter();
-		Console.SetOut(log);
-		try { action(); } finally { Console.SetOut(old); }
-		return log.ToString();
-	}
-
 	static Text NewText(string name, Transform parent)
 	{
 		GameObject go = new GameObject(name);
@@ -150,7 +142,7 @@ public class ServiceTests : IDisposable
 		GooglePlayUI ui = new GameObject("googlePlay").AddComponent<GooglePlayUI>();
 		Ach("arrive100m").Increase(1);
 		Assert.Equal(0, Ach("arrive100m").currentStep);
-		Assert.Equal("", Logged(ui.ButtonAct_Achievement));
+		Assert.Equal("", GameBoot.Logged(ui.ButtonAct_Achievement));
 
 		SignIn();
 		DCAchievementOriginalData step = DCAchievementOriginalData.dict["arrive200m"];
@@ -167,7 +159,7 @@ public class ServiceTests : IDisposable
 		Ach("arrive300m").Increase(1);
 		Assert.False(Ach("arrive300m").isComplete);
 
-		string shown = Logged(ui.ButtonAct_Achievement);
+		string shown = GameBoot.Logged(ui.ButtonAct_Achievement);
 		Assert.Contains("unlocked achievement_arrive100m", shown);
 		Assert.Contains("achievement_arrive200m steps 1", shown);
 		Assert.DoesNotContain("arrive300m", shown);
@@ -346,16 +338,16 @@ public class ServiceTests : IDisposable
 		GameBoot.Data.GameEnd();
 		Engine.Frame();
 		Assert.Empty(sent);
-		Assert.Equal("", Logged(ui.ButtonAct_Leaderboard));
+		Assert.Equal("", GameBoot.Logged(ui.ButtonAct_Leaderboard));
 
 		SignIn();
 		GameBoot.Data.GameEnd();
 		Engine.Frame();
 		Assert.Equal(new[] { DCConst.GetLeaderID(board), DCConst.GetLeaderID(board + 1) }, sent);
 		SettingData.Instance.rankDisplayType = board;
-		Assert.Contains("1. Player 120", Logged(ui.ButtonAct_Leaderboard));
+		Assert.Contains("1. Player 120", GameBoot.Logged(ui.ButtonAct_Leaderboard));
 		SettingData.Instance.rankDisplayType = board + 1;
-		Assert.Contains("1. Player 550", Logged(ui.ButtonAct_Leaderboard));
+		Assert.Contains("1. Player 550", GameBoot.Logged(ui.ButtonAct_Leaderboard));
 	}
 
 	[Fact]

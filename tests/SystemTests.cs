@@ -297,13 +297,11 @@ public class SystemTests
 		Engine.Run(1.1f);
 		Assert.Equal("1:23:59", ui.leftTimeText.text);
 		// Without the data the countdown waits.
-		var log = new StringWriter();
-		TextWriter stdout = Console.Out;
-		Console.SetOut(log);
 		DataClass data = GameBoot.Data;
 		DataClass.Instance = null;
-		try { Engine.Run(1.1f); } finally { Console.SetOut(stdout); DataClass.Instance = data; }
-		Assert.Equal("", log.ToString());
+		string logged = GameBoot.Logged(() => Engine.Run(1.1f));
+		DataClass.Instance = data;
+		Assert.Equal("", logged);
 	}
 
 	[Fact]
