@@ -7,7 +7,7 @@ public class BackgroundShowcase : MonoBehaviour {
 
 	public Transform targetAnchor;
 
-	int oldBgCount;
+	int oldBgIndex;
 	GameObject currentBGObj;
 	/// <summary>
 	/// Starts true so a repeat selection of the first background plays no purchase effect.
@@ -20,7 +20,7 @@ public class BackgroundShowcase : MonoBehaviour {
 		DataClass.Instance.userData.OnSelectedBgChange.OnAction += UpdateBG;
 
 		// show default bg
-		oldBgCount = BackgroundStatic.IndexOf(DataClass.Instance.userData.SelectedBg);
+		oldBgIndex = BackgroundStatic.IndexOf(DataClass.Instance.userData.SelectedBg);
 
 		BackgroundStatic bgStatic = BackgroundStatic.dict[DataClass.Instance.userData.SelectedBg];
 
@@ -34,10 +34,10 @@ public class BackgroundShowcase : MonoBehaviour {
 	}
 
 	void UpdateBG(string code){
-		var newCount = BackgroundStatic.IndexOf(code);
+		var newIndex = BackgroundStatic.IndexOf(code);
 
 		// Same background: only refresh it when it has just been purchased.
-		if(newCount == oldBgCount){
+		if(newIndex == oldBgIndex){
 			if(!newBGIsActive && DataClass.Instance.userData.purchasedItemList.Contains(code)){
 				var effectObj = PoolManagerUtility.Spawn(string.Empty, PrefabProvider.Instance.GetPrefabObject("tadaEffect"), "UIAnchor") as RectTransform;
 				effectObj.RectToFill(20f);
@@ -47,15 +47,15 @@ public class BackgroundShowcase : MonoBehaviour {
 			return;
 		}
 	
-		var newBGObj = Instantiate(BackgroundStatic.dict[code].showcasePrefab)as GameObject;
+		var newBGObj = Instantiate(BackgroundStatic.dict[code].showcasePrefab);
 		newBGObj.transform.SetParent(targetAnchor);
 
 		// Unpurchased backgrounds are drawn with the inactive materials.
 		newBGIsActive = DataClass.Instance.userData.purchasedItemList.Contains(code);
 
 		// animate to new BG
-		if(((newCount > oldBgCount) && !(oldBgCount == 0 && newCount == BackgroundStatic.list.Count-1)) 
-				|| (oldBgCount == (BackgroundStatic.list.Count-1) && newCount == 0)
+		if(((newIndex > oldBgIndex) && !(oldBgIndex == 0 && newIndex == BackgroundStatic.list.Count-1)) 
+				|| (oldBgIndex == (BackgroundStatic.list.Count-1) && newIndex == 0)
 		   ){
 			BGAnim(-15,currentBGObj,newBGObj, newBGIsActive);
 		}else{	// new background lefter
@@ -63,7 +63,7 @@ public class BackgroundShowcase : MonoBehaviour {
 		}
 
 		// Updated after the animation starts, because BGAnim needs the old object to fade it out.
-		oldBgCount = newCount;
+		oldBgIndex = newIndex;
 		currentBGObj = newBGObj;
 
 	}

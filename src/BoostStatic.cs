@@ -71,8 +71,8 @@ public class BoostStatic : MonoBehaviour {
 	/// Returns -1 when the id is absent; the index refers to the sorted list built by MakeList.
 	/// </summary>
 	public static int IndexOf (string id) {
-		for (int i = 0; i < BoostStatic.list.Count; i++) {
-			if (BoostStatic.list[i].id == id) {
+		for (int i = 0; i < list.Count; i++) {
+			if (list[i].id == id) {
 				return i;
 			}
 		}
@@ -85,26 +85,26 @@ public class BoostStatic : MonoBehaviour {
 	/// </summary>
 	public static BoostStatic ChooseRandomBoost(DCGameMode gameMode) {
 		float totalWeight = 0;
-		List<BoostStatic> rareList;
+		List<BoostStatic> modeList;
 		switch (gameMode){
 		case DCGameMode.Normal:
-			rareList = normalList;
+			modeList = normalList;
 			break;
 		case DCGameMode.Running:
-			rareList = runningList;
+			modeList = runningList;
 			break;
 		default:
 			// An unknown mode gives an empty list, so choose stays null and the loop below never
 			// ends.
-			rareList = new List<BoostStatic>();
+			modeList = new List<BoostStatic>();
 			break;
 		}
-		for(int i=0; i<rareList.Count; i++) {
-			totalWeight += rareList[i].selectWeight;
+		for(int i=0; i<modeList.Count; i++) {
+			totalWeight += modeList[i].selectWeight;
 		}
 
 		float addedWeight = 0;
-		float totalFactor = 0;
+		float roll = 0;
 		
 		BoostStatic choose = null;
 		
@@ -115,11 +115,11 @@ public class BoostStatic : MonoBehaviour {
 			addedWeight = 0;
 			// A draw equal to an exact cumulative boundary goes to the earlier entry because of
 			// the <= test.
-			totalFactor = Random.Range(0, totalWeight);
-			for(int i=0; i<rareList.Count; i++) {
-				addedWeight += rareList[i].selectWeight;
-				if (totalFactor <= addedWeight) {
-		        	choose = rareList[i];
+			roll = Random.Range(0, totalWeight);
+			for(int i=0; i<modeList.Count; i++) {
+				addedWeight += modeList[i].selectWeight;
+				if (roll <= addedWeight) {
+		        	choose = modeList[i];
 					break;
 				}
 			}

@@ -45,8 +45,7 @@ public class DataClass : MonoBehaviour
 		// Offset from local time to a fixed UTC-7 clock, so the PDT day is taken as local now
 		// minus this. With local time at UTC+9 the offset is 16 hours. It is only a first guess;
 		// UpdateDiffToPDTTimeExecute replaces it from network time.
-		TimeSpan calc = System.DateTime.Now - TimeZoneInfo.ConvertTimeToUtc (System.DateTime.Now.AddHours (-7));
-		timeDiffToPDT = calc;
+		timeDiffToPDT = System.DateTime.Now - TimeZoneInfo.ConvertTimeToUtc (System.DateTime.Now.AddHours (-7));
 	}
 
 	public void SaveUserData()
@@ -202,12 +201,12 @@ public class DataClass : MonoBehaviour
 		return;
 	}
 
-	void UpdateDiffToPDTTimeExecute(bool isSuccess, DateTime nowSave)
+	void UpdateDiffToPDTTimeExecute(bool isSuccess, DateTime networkNow)
 	{
 		if (isSuccess) {
 			// Same UTC-7 derivation as in OnEnable, but based on the fetched network time, so a
 			// wrong device clock is folded into the offset.
-			DateTime tempPDT = TimeZoneInfo.ConvertTimeToUtc(nowSave.AddHours (-7));
+			DateTime tempPDT = TimeZoneInfo.ConvertTimeToUtc(networkNow.AddHours (-7));
 			timeDiffToPDT = System.DateTime.Now - tempPDT;
 		}
 		// The day check runs even when the fetch fails, and then it uses the offset left from
@@ -385,20 +384,20 @@ public class DataClass : MonoBehaviour
 		if(GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED){
 			switch(gameData.gameMode){
 			case DCGameMode.Normal:
-				GPSubmitScoreHandler submitDistNormal = GPSubmitScoreHandler.NewGPSubmitScoreHandler(0, null);
-				submitDistNormal.SubmitScore (gameData.GetScoreForLeaderboard(0));
+				GPSubmitScoreHandler submitScoreNormal = GPSubmitScoreHandler.NewGPSubmitScoreHandler(0, null);
+				submitScoreNormal.SubmitScore (gameData.GetScoreForLeaderboard(0));
 				
-				GPSubmitScoreHandler submitScoreNormal = GPSubmitScoreHandler.NewGPSubmitScoreHandler(1, null);
-				submitScoreNormal.SubmitScore (gameData.GetScoreForLeaderboard(1));
+				GPSubmitScoreHandler submitDistNormal = GPSubmitScoreHandler.NewGPSubmitScoreHandler(1, null);
+				submitDistNormal.SubmitScore (gameData.GetScoreForLeaderboard(1));
 				break;
 				
 			case DCGameMode.Running:
 
-				GPSubmitScoreHandler submitDistRunning = GPSubmitScoreHandler.NewGPSubmitScoreHandler(2, null);
-				submitDistRunning.SubmitScore (gameData.GetScoreForLeaderboard(2));
+				GPSubmitScoreHandler submitScoreRunning = GPSubmitScoreHandler.NewGPSubmitScoreHandler(2, null);
+				submitScoreRunning.SubmitScore (gameData.GetScoreForLeaderboard(2));
 				
-				GPSubmitScoreHandler submitScoreRunning = GPSubmitScoreHandler.NewGPSubmitScoreHandler(3, null);
-				submitScoreRunning.SubmitScore (gameData.GetScoreForLeaderboard(3));
+				GPSubmitScoreHandler submitDistRunning = GPSubmitScoreHandler.NewGPSubmitScoreHandler(3, null);
+				submitDistRunning.SubmitScore (gameData.GetScoreForLeaderboard(3));
 				break;
 				
 			}
@@ -460,7 +459,7 @@ public class DataClass : MonoBehaviour
 	{
 		// Time in seconds for the background to move `step` units. A step of 80 takes (80+20)/25 =
 		// 4 seconds, and 0 still takes 0.8 seconds.
-		return ((float)step + 20f) / 25f;
+		return (step + 20f) / 25f;
 	}
 	
 	public float GetBackgroundMoveTimeByStartBoost(){

@@ -252,29 +252,29 @@ public class GameData {
 		{
 
 			// get base
-			float tryDistLast = 0 , tryDistTodayBest = 0, tryDistAlltimeBest= 0 , tryDistCoinPackBest = 0 , tryDistHealthPackBest = 0, tryDistScoreMultiPackBest = 0;
+			float tryDistLast = 0 , tryDistTodayBest = 0, tryDistAlltimeBest= 0 , tryDistCoinPack = 0 , tryDistHealthPack = 0, tryDistScoreMulti = 0;
 			switch(gameMode){
 			case DCGameMode.Normal:
-				tryDistLast = (float)DataClass.Instance.userData.lastDistance;
-				tryDistTodayBest = (float)DataClass.Instance.userData.bestDistanceToday;
-				tryDistAlltimeBest = (float)DataClass.Instance.userData.bestDistanceEver;
+				tryDistLast = DataClass.Instance.userData.lastDistance;
+				tryDistTodayBest = DataClass.Instance.userData.bestDistanceToday;
+				tryDistAlltimeBest = DataClass.Instance.userData.bestDistanceEver;
 				// The next multiplier point is (multiplier+1)*10, e.g. multiplier 3 makes it fire
 				// at 40.
-				tryDistScoreMultiPackBest = (DataClass.Instance.userData.ScoreMultiplier + 1) * 10;
+				tryDistScoreMulti = (DataClass.Instance.userData.ScoreMultiplier + 1) * 10;
 				break;
 			case DCGameMode.Running:
-				tryDistLast = (float)DataClass.Instance.userData.lastRunningDistance;
-				tryDistTodayBest = (float)DataClass.Instance.userData.bestRunningDistanceToday;
-				tryDistAlltimeBest = (float)DataClass.Instance.userData.bestRunningDistanceEver;
-				tryDistScoreMultiPackBest = (DataClass.Instance.userData.ScoreRunningMultiplier + 1) * 10;
+				tryDistLast = DataClass.Instance.userData.lastRunningDistance;
+				tryDistTodayBest = DataClass.Instance.userData.bestRunningDistanceToday;
+				tryDistAlltimeBest = DataClass.Instance.userData.bestRunningDistanceEver;
+				tryDistScoreMulti = (DataClass.Instance.userData.ScoreRunningMultiplier + 1) * 10;
 				break;
 			default :
 				break;
 			}
 			// checking supply point
 			// read
-			tryDistCoinPackBest = (float)nextCoinPackPoint;
-			tryDistHealthPackBest = (float)nextHealthPackPoint;
+			tryDistCoinPack = nextCoinPackPoint;
+			tryDistHealthPack = nextHealthPackPoint;
 			
 			// checking ended
 			float originalDist = distance;
@@ -306,19 +306,19 @@ public class GameData {
 			}
 
 			// pass multiplier
-			if (tryDistScoreMultiPackBest > 0 && distance >= tryDistScoreMultiPackBest) {
+			if (tryDistScoreMulti > 0 && distance >= tryDistScoreMulti) {
 				GameControl.Instance.PlayerPassScoreMultiDistance ();
 				OnPlayerPassScoreMultiDistance.doAction ();
 			}
 			
 			// pass coin
-			if(tryDistCoinPackBest > 0 && distance >= tryDistCoinPackBest){
+			if(tryDistCoinPack > 0 && distance >= tryDistCoinPack){
 				GameControl.Instance.PlayerPassCoinPackPoint ();
 				OnPlayerPassCoinPackDistance.doAction ();
 			}			
 			
 			// pass health
-			if(tryDistHealthPackBest > 0 && distance >= tryDistHealthPackBest){
+			if(tryDistHealthPack > 0 && distance >= tryDistHealthPack){
 				GameControl.Instance.PlayerPassHealthPackPoint ();
 				OnPlayerPassHealthPackDistance.doAction ();
 			}
@@ -413,18 +413,18 @@ public class GameData {
 
 		// -1 means "no boost of this type"; callers test for > 0. The best value wins according to
 		// highValueIsBatter.
-		float highestOption = -1;
+		float bestValue = -1;
 		for(int i = 0 ; i < boostList.Count ; i ++){
 			if(boostList[i].option.option == optionType){
 
-				if(highestOption == -1 ||
-					 (boostList[i].option.highValueIsBatter && boostList[i].option.opValue > highestOption) ||
-					 (!boostList[i].option.highValueIsBatter && boostList[i].option.opValue < highestOption)){
-					highestOption = boostList[i].option.opValue;
+				if(bestValue == -1 ||
+					 (boostList[i].option.highValueIsBatter && boostList[i].option.opValue > bestValue) ||
+					 (!boostList[i].option.highValueIsBatter && boostList[i].option.opValue < bestValue)){
+					bestValue = boostList[i].option.opValue;
 				}
 			}
 		}
-		return highestOption;
+		return bestValue;
 	}
 
 	public long GetScoreForLeaderboard(int ranktype){

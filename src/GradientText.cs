@@ -26,29 +26,29 @@ public class GradientText : BaseVertexEffect
         }
         if (horizonOpt)
         {
-            float bottomY = vertexList[0].position.x;
-            float topY = vertexList[0].position.x;
+            float leftX = vertexList[0].position.x;
+            float rightX = vertexList[0].position.x;
             for (int i = 1; i < count; i++)
             {
-                float y = vertexList[i].position.x;
+                float x = vertexList[i].position.x;
                 // The continue is fine because a value above the running max cannot also be below
                 // the running min.
-                if (y > topY)
+                if (x > rightX)
                 {
-                    topY = y;
+                    rightX = x;
                     continue;
                 }
-                if (y < bottomY)
+                if (x < leftX)
                 {
-                    bottomY = y;
+                    leftX = x;
                 }
             }
             // If every vertex shares one coordinate this is zero, and every vertex takes bottomColor.
-            float uiElementHeight = topY - bottomY;
+            float uiElementWidth = rightX - leftX;
             for (int j = 0; j < count; j++)
             {
                 UIVertex uiVertex = vertexList[j];
-                uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementHeight == 0f ? 0f : (uiVertex.position.x - bottomY) / uiElementHeight);
+                uiVertex.color = Color32.Lerp(bottomColor, topColor, uiElementWidth == 0f ? 0f : (uiVertex.position.x - leftX) / uiElementWidth);
                 vertexList[j] = uiVertex;
             }
         }
