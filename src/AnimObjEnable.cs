@@ -6,11 +6,11 @@ using UnityEngine;
 public class AnimObjEnable : MonoBehaviour {
 	public GameObject[] objs;
 	
-	public void TurnOn(int num){
-		objs[num].SetActive(true);
+	public void TurnOn(int index){
+		objs[index].SetActive(true);
 	}
 	
-	public void TurnOff(int num){
-		objs[num].SetActive(false);
+	public void TurnOff(int index){
+		objs[index].SetActive(false);
 	}
 }

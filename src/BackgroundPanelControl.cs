@@ -84,10 +84,10 @@ public class BackgroundPanelControl : MonoBehaviour {
 		GameData gameData = DataClass.Instance.gameData;
 		if(gameData.GetOptionValue(BoostOption.Option.CoinAtGrave) > 0) {
 			// The value is truncated to an int for the "+N" label.
-			int srt = (int)gameData.GetOptionValue(BoostOption.Option.CoinAtGrave);
+			int coinNum = (int)gameData.GetOptionValue(BoostOption.Option.CoinAtGrave);
 			graveCoinObj.SetActive(true);
 			for(int i = 0; i < graveCoinText.Length; i++) {
-				graveCoinText[i].text = string.Format("+{0}", srt);
+				graveCoinText[i].text = string.Format("+{0}", coinNum);
 			}
 		}
 		else {
@@ -148,7 +148,7 @@ public class BackgroundPanelControl : MonoBehaviour {
 				// Jumps the panel ahead by whole multiples of moveOffset until it reaches
 				// leftAnchorPos or passes it. With anchor -20, x -35 and offset.x 10, ceil(1.5) =
 				// 2 steps moves it to -15. moveOffset.x must be positive.
-				rendersTrans[i].transform.position += (Mathf.Ceil((leftAnchorPos - rendersTrans[i].position.x) / moveOffset.x) * moveOffset);
+				rendersTrans[i].position += (Mathf.Ceil((leftAnchorPos - rendersTrans[i].position.x) / moveOffset.x) * moveOffset);
 				UpdatePanel(i);
 			}
 		}

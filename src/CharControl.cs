@@ -91,7 +91,7 @@ public class CharControl : MonoBehaviour {
 		shotIntervalLerp = 0f;
 		matAnim.enabled = false;
 		arrowShotted = false;
-		gauge.transform.localScale = Vector3.zero;
+		gauge.localScale = Vector3.zero;
 		charAnim.Play(idleHash, 0, 0f);
 		charAnim.SetLayerWeight(2, 1f);
 		
@@ -100,8 +100,8 @@ public class CharControl : MonoBehaviour {
 		arrowShowCaseAnchor.SetActive(false);
 		
 		gd = DataClass.Instance.gameData;
-		DataClass.Instance.gameData.OnPlayerDie.OnAction += this.DieAction;
-		DataClass.Instance.gameData.OnPlayerRecover.OnAction += this.RecoverAction;	
+		DataClass.Instance.gameData.OnPlayerDie.OnAction += DieAction;
+		DataClass.Instance.gameData.OnPlayerRecover.OnAction += RecoverAction;	
 		DataClass.Instance.gameData.OnHeartNumChange.OnAction += UpdateHeart;
 		DataClass.Instance.gameData.OnSelectedArrowTypeChange.OnAction += UpdateArrowType;
 		DataClass.Instance.gameData.OnPlayerPassLastDistance.OnAction += PlayerPassAchieve;
@@ -118,8 +118,8 @@ public class CharControl : MonoBehaviour {
 	/// when OnEnable returned early.
 	/// </summary>
 	void OnDisable() {
-		DataClass.Instance.gameData.OnPlayerDie.OnAction -= this.DieAction;
-		DataClass.Instance.gameData.OnPlayerRecover.OnAction -= this.RecoverAction;	
+		DataClass.Instance.gameData.OnPlayerDie.OnAction -= DieAction;
+		DataClass.Instance.gameData.OnPlayerRecover.OnAction -= RecoverAction;	
 		DataClass.Instance.gameData.OnHeartNumChange.OnAction -= UpdateHeart;
 		DataClass.Instance.gameData.OnSelectedArrowTypeChange.OnAction -= UpdateArrowType;
 		DataClass.Instance.gameData.OnPlayerPassLastDistance.OnAction -= PlayerPassAchieve;
@@ -152,9 +152,9 @@ public class CharControl : MonoBehaviour {
 	/// Type 0 shows the boosted arrow when the ArrowDamage option is above zero; an unknown type
 	/// leaves the current showcase but still cancels the press and reloads.
 	/// </summary>
-	void UpdateArrowType(int num) {
+	void UpdateArrowType(int arrowType) {
 		if(!isLive) return;
-		switch(num) {
+		switch(arrowType) {
 		case 0:
 			if(gd.GetOptionValue(BoostOption.Option.ArrowDamage) > 0) {
 				arrowShowCaseAnchor.transform.FillObject(arrowBoostShowcasePrefab);
@@ -181,11 +181,11 @@ public class CharControl : MonoBehaviour {
 	/// <summary>
 	/// Only a drop in hearts counts as damage, so a gain or an equal value just updates oldHeart.
 	/// </summary>
-	void UpdateHeart(int num) {
-		if(num < oldHeart) { //damaged
+	void UpdateHeart(int heartNum) {
+		if(heartNum < oldHeart) { //damaged
 			DataClass.Instance.gameData.EnterGodMode(2f, 1f);
 			// Reaching zero hearts plays an extra sound before the regular hit sound.
-			if(num == 0) {
+			if(heartNum == 0) {
 				DCUtility.soundPopAtOrigin("ak");
 			}
 			DCUtility.soundPopAtOrigin("ak3");
@@ -198,7 +198,7 @@ public class CharControl : MonoBehaviour {
 				GameControl.Instance.ForceDestroyTarget(25f, 0.2f, 1);
 			}
 		}
-		oldHeart = num;
+		oldHeart = heartNum;
 	}
 	
 	void EndGodMode() {
@@ -268,8 +268,7 @@ public class CharControl : MonoBehaviour {
 		else if(Input.touchCount > 0) {
 			if(Input.touches[0].phase == TouchPhase.Began) {
 				GetTouchPos();
-				EventSystem es = EventSystem.current;
-				if(es.IsPointerOverGameObject(0)) return;
+				if(EventSystem.current.IsPointerOverGameObject(0)) return;
 				oldPos = touchPos;
 				pow = 0f;
 				arrowShowCaseAnchor.SetActive(true);
@@ -359,7 +358,7 @@ public class CharControl : MonoBehaviour {
 		// 180 = 0.5.
 		charAnim.Play(angleHash, 0, (180f - Mathf.Abs(angle)) / 180f);
 		// Gauge is full at pow 20 and can reach 1.5 at the clamp of 30.
-		gauge.transform.localScale = new Vector3(pow/20f, 1f, 1f);
+		gauge.localScale = new Vector3(pow/20f, 1f, 1f);
 		
 		// Dragging back past the cancel line resets the press without firing.
 		if(GetxOffset() <= -0.1f) {
@@ -384,9 +383,9 @@ public class CharControl : MonoBehaviour {
 	/// Spawns one pooled arrow at the launch point rotated by angleOffset and pushes it along its
 	/// local x by pow.
 	/// </summary>
-	void FireEach(GameObject arrowPrefab, float angleOffset) {
+	void FireEach(GameObject prefab, float angleOffset) {
 		
-		Transform t = PoolManagerUtility.Spawn(string.Empty, arrowPrefab, null);
+		Transform t = PoolManagerUtility.Spawn(string.Empty, prefab, null);
 		t.position = myTrans.position + new Vector3(0f, arrowHeight, 0f);
 			
 		t.eulerAngles = Vector3.zero;
@@ -466,7 +465,7 @@ public class CharControl : MonoBehaviour {
 			break;
 		case 1:
 			FireEach(arrowPowerPrefab, angle);
-			DataClass.Instance.gameData.SelectedArrowType = 0;
+			DataClass.Instance.gameData.SelectedArrowType = ArrowType.NORMAL;
 			break;
 		case 2:
 			FireEach(arrowSpreadPrefab, angle);
@@ -478,16 +477,16 @@ public class CharControl : MonoBehaviour {
 			FireEach(arrowSpreadPrefab, angle - 6);
 			FireEach(arrowSpreadPrefab, angle - 9);
 			FireEach(arrowSpreadPrefab, angle - 12);
-			DataClass.Instance.gameData.SelectedArrowType = 0;
+			DataClass.Instance.gameData.SelectedArrowType = ArrowType.NORMAL;
 			break;
 		case 3:
 			FireEach(arrowBombPrefab, angle);
-			DataClass.Instance.gameData.SelectedArrowType = 0;
+			DataClass.Instance.gameData.SelectedArrowType = ArrowType.NORMAL;
 			break;
 		}
 		
 		DCUtility.soundPopAtOrigin("release");
-		gauge.transform.localScale = new Vector3(0f, 1f, 1f);
+		gauge.localScale = new Vector3(0f, 1f, 1f);
 		
 		
 		DataClass.Instance.gameData.OnArrowShot.doAction();
@@ -509,7 +508,7 @@ public class CharControl : MonoBehaviour {
 			break;
 		case 1:
 			FireEach(arrowPowerPrefab, angle);
-			DataClass.Instance.gameData.SelectedArrowType = 0;
+			DataClass.Instance.gameData.SelectedArrowType = ArrowType.NORMAL;
 			break;
 		case 2:
 			FireEach(arrowSpreadPrefab, angle);
@@ -521,11 +520,11 @@ public class CharControl : MonoBehaviour {
 			FireEach(arrowSpreadPrefab, angle - 6);
 			FireEach(arrowSpreadPrefab, angle - 9);
 			FireEach(arrowSpreadPrefab, angle - 12);
-			DataClass.Instance.gameData.SelectedArrowType = 0;
+			DataClass.Instance.gameData.SelectedArrowType = ArrowType.NORMAL;
 			break;
 		case 3:
 			FireEach(arrowBombPrefab, angle);
-			DataClass.Instance.gameData.SelectedArrowType = 0;
+			DataClass.Instance.gameData.SelectedArrowType = ArrowType.NORMAL;
 			break;
 		case 4:
 			// Type 4 fixes power at 20 and fans nine arrows from -30 to +50 degrees.
@@ -539,12 +538,12 @@ public class CharControl : MonoBehaviour {
 			FireEach(arrowSpreadPrefab, angle - 10);
 			FireEach(arrowSpreadPrefab, angle - 20);
 			FireEach(arrowSpreadPrefab, angle - 30);
-			DataClass.Instance.gameData.SelectedArrowType = 0;
+			DataClass.Instance.gameData.SelectedArrowType = ArrowType.NORMAL;
 			break;
 		}
 		
 		DCUtility.soundPopAtOrigin("release");
-		gauge.transform.localScale = new Vector3(0f, 1f, 1f);
+		gauge.localScale = new Vector3(0f, 1f, 1f);
 		
 		
 		DataClass.Instance.gameData.OnArrowShot.doAction();
@@ -564,7 +563,7 @@ public class CharControl : MonoBehaviour {
 		charAnim.SetLayerWeight(2, 0f);
 		gauge.localScale = new Vector3(0f, 1f, 1f);
 		
-		arrowShowCaseAnchor.gameObject.SetActive(false);
+		arrowShowCaseAnchor.SetActive(false);
 	}
 	Animator animExtern;
 	MatAnimation matAnim;

@@ -12,11 +12,11 @@ public class CoverForDelay : MonoBehaviour {
 	/// Removes every cover in the scene, not only the most recent one.
 	/// </summary>
 	public static void DestroyCover () {
-		CoverForDelay[] cover = FindObjectsOfType<CoverForDelay>();
+		CoverForDelay[] covers = FindObjectsOfType<CoverForDelay>();
 		
-		if(cover != null){
-			for(int i=0; i<cover.Length;i++){
-				Destroy(cover[i].gameObject);
+		if(covers != null){
+			for(int i=0; i<covers.Length;i++){
+				Destroy(covers[i].gameObject);
 			}
 		}
 	}

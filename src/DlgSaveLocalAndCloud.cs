@@ -24,8 +24,8 @@ public class DlgSaveLocalAndCloud : DCAnimateClose {
 				Localization.Get("cloudSaveSave"),
 				Localization.Get("save"),
 				Localization.Get("cancel"),
-				(num)=>{
-					if (num == 0) {
+				(selectOption)=>{
+					if (selectOption == 0) {
 						// The dialog object goes to the save manager while that dialog is still
 						// closing.
 						SaveGameManager.Instance.ActionNewGameSaveRequest(dlg.gameObject);

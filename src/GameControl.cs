@@ -76,7 +76,7 @@ public class GameControl : MonoBehaviour {
 			Instance = this;
 		}
 
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		screenWidth = Screen.width;
 		screenHeight = Screen.height;
@@ -270,8 +270,6 @@ public class GameControl : MonoBehaviour {
 	/// </summary>
 	public void ForceDestroyTarget(float range, float duration, int repeat, int damage = 0)
 	{
-		HpProperty[] allSock = FindObjectsOfType<HpProperty>();
-
 		GameObject followObj = GameObject.FindGameObjectWithTag("CharAnchor");
 		Transform followTarget = null;
 		if(followObj != null)
@@ -279,8 +277,8 @@ public class GameControl : MonoBehaviour {
 		
 		if (followTarget != null && Time.time > DataClass.Instance.gameData.gameStartTime + 1)
 		{
-			GameObject tmpEffectA = PoolManagerUtility.Spawn("", PrefabProvider.Instance.GetPrefabObject("ptc-recover"), followTarget.position, Quaternion.identity, null);
-			GameObject tmpEffect = PoolManagerUtility.Spawn("", PrefabProvider.Instance.GetPrefabObject("ptc-explo"), followTarget.position, Quaternion.identity, null);
+			PoolManagerUtility.Spawn("", PrefabProvider.Instance.GetPrefabObject("ptc-recover"), followTarget.position, Quaternion.identity, null);
+			PoolManagerUtility.Spawn("", PrefabProvider.Instance.GetPrefabObject("ptc-explo"), followTarget.position, Quaternion.identity, null);
 		}		
 		
 		// The splash is centred on the archer, so there is none without CharAnchor.
@@ -290,8 +288,6 @@ public class GameControl : MonoBehaviour {
 
 	public void ForceDestroyTarget(float range, float duration, GameObject ExploPrefab, int repeat, int damage = 0)	{
 
-		HpProperty[] allSock = FindObjectsOfType<HpProperty>();
-		
 		GameObject followObj = GameObject.FindGameObjectWithTag("CharAnchor");
 		Transform followTarget = null;
 		if(followObj != null)
@@ -299,7 +295,7 @@ public class GameControl : MonoBehaviour {
 		if (followTarget == null)
 			return;
 
-		GameObject tmpEffectB = PoolManagerUtility.Spawn("", ExploPrefab, followTarget.position, Quaternion.identity, null);
+		PoolManagerUtility.Spawn("", ExploPrefab, followTarget.position, Quaternion.identity, null);
 
 		
 		SplashEffectControl.NewEffect(followTarget.position, duration, 10, range / 3, range, repeat, damage);
@@ -328,17 +324,17 @@ public class GameControl : MonoBehaviour {
 		GameData gameData = DataClass.Instance.gameData;
 		// A CoinAtGrave value is split across 10 popped coins with integer division, e.g. 95 gives
 		// 9 each and 5 coins are lost; with no player it goes straight into CoinNum.
-		int num = (int)gameData.GetOptionValue(BoostOption.Option.CoinAtGrave);
-		if(num > 0){
+		int graveCoins = (int)gameData.GetOptionValue(BoostOption.Option.CoinAtGrave);
+		if(graveCoins > 0){
 			if(CharPlayerable.IsInited()){
 				for(int i = 0 ; i < 10 ; i ++){
 				CoinProperty cop= 
 					PoolManagerUtility.Spawn("", PrefabProvider.Instance.GetPrefabObject("coinPop-prefab"), CharPlayerable.Instance.transform.position, Quaternion.identity, null)
 					.GetComponent<CoinProperty>();
-				cop.coinNum = num / 10;
+				cop.coinNum = graveCoins / 10;
 				}
 			}else{
-				gameData.CoinNum += num;
+				gameData.CoinNum += graveCoins;
 			}
 		}
 		if(gameData.GetOptionValue(BoostOption.Option.RecoverAtGrave) > 0){
@@ -406,7 +402,7 @@ public class GameControl : MonoBehaviour {
 		// The HeartNum setter clamps to the maximum, so an extra heart while already full has no
 		// effect.
 		DataClass.Instance.gameData.HeartNum += 1;
-		GameObject tmpEffectA = PoolManagerUtility.Spawn("", PrefabProvider.Instance.GetPrefabObject("ptc-recover"), CharPlayerable.Instance.transform.position, Quaternion.identity, null);
+		PoolManagerUtility.Spawn("", PrefabProvider.Instance.GetPrefabObject("ptc-recover"), CharPlayerable.Instance.transform.position, Quaternion.identity, null);
 		
 	}
 

@@ -19,7 +19,7 @@ public class InGameAction : MonoBehaviour {
 
         if (!StartFlag.isStart) return;
 
-        currentSelectArrow = 0;
+        currentSelectArrow = ArrowType.NORMAL;
 
         gd = DataClass.Instance.gameData;
 
@@ -52,7 +52,7 @@ public class InGameAction : MonoBehaviour {
         if(currentSelectArrow == type)
         {
             gd.CoinNum += AppData.Instance.GetArrowCoinCost(currentSelectArrow);
-            gd.SelectedArrowType = 0;
+            gd.SelectedArrowType = ArrowType.NORMAL;
             return;
         }
         else
@@ -71,7 +71,7 @@ public class InGameAction : MonoBehaviour {
         UpdateCoin(DataClass.Instance.gameData.CoinNum);
     }
 
-    void UpdateCoin(int num)
+    void UpdateCoin(int coinNum)
     {
         for (int i = 1; i < 4; i++)
         {
@@ -84,11 +84,11 @@ public class InGameAction : MonoBehaviour {
         }
     }
 
-    void UpdateUI(int num)
+    void UpdateUI(int arrowType)
     {
-        currentSelectArrow = num;
+        currentSelectArrow = arrowType;
         // Type 0 maps to tab index -1, so no mark is selected.
-        activeMarkTab.TabSelect(num - 1);
+        activeMarkTab.TabSelect(arrowType - 1);
         UpdateCoin(gd.CoinNum);
     }
 }

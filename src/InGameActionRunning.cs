@@ -17,7 +17,7 @@ public class InGameActionRunning : MonoBehaviour
 
     int currentSelectArrow;
 
-    AppData ad;
+    AppData appData;
 
     GameData gd;
 
@@ -33,7 +33,7 @@ public class InGameActionRunning : MonoBehaviour
 
         if (!StartFlag.isStart) return;
 
-        ad = AppData.Instance;
+        appData = AppData.Instance;
 
         currentSelectArrow = 0;
 
@@ -52,13 +52,13 @@ public class InGameActionRunning : MonoBehaviour
     /// <summary>
     /// Types 1 to 3 map to shield, spread and bomb spread. Any other value costs 0.
     /// </summary>
-    int GetActionCost(int num)
+    int GetActionCost(int type)
     {
-        switch (num)
+        switch (type)
         {
-            case 1: return ad.shieldImmCoinCost;
-            case 2: return ad.spreadImmCoinCost;
-            case 3: return ad.bombSpreadImmCoinCost;
+            case 1: return appData.shieldImmCoinCost;
+            case 2: return appData.spreadImmCoinCost;
+            case 3: return appData.bombSpreadImmCoinCost;
             default: return 0;
         }
     }
@@ -83,7 +83,7 @@ public class InGameActionRunning : MonoBehaviour
             ChangeSelect(type);
 
             isCoolTime = true;
-            DCAnimation.AddWaitAnim(this.gameObject, coolTime, CoolTimeEnd);
+            DCAnimation.AddWaitAnim(gameObject, coolTime, CoolTimeEnd);
 
             switch (type)
             {
@@ -102,12 +102,12 @@ public class InGameActionRunning : MonoBehaviour
         UpdateCoin(DataClass.Instance.gameData.CoinNum);
     }
 
-    void UpdateCoin(int num)
+    void UpdateCoin(int coinNum)
     {
         for (int i = 1; i < 4; i++)
         {
             // If a cost of 0 is used here, the float division gives infinity or NaN.
-            fillGaugeImage[i - 1].fillAmount = 1f - (currentSelectArrow == i ? 1f : (float)gd.CoinNum / (float)GetActionCost(i));
+            fillGaugeImage[i - 1].fillAmount = 1f - (currentSelectArrow == i ? 1f : (float)gd.CoinNum / GetActionCost(i));
             activeMark[i - 1].SetActive(fillGaugeImage[i - 1].fillAmount <= 0f);
             // A button shows the active colour only when its gauge is empty, which means it is
             // affordable or in use.
@@ -115,10 +115,10 @@ public class InGameActionRunning : MonoBehaviour
         }
     }
 
-    void ChangeSelect(int num)
+    void ChangeSelect(int type)
     {
-        currentSelectArrow = num;
-        activeMarkTab.TabSelect(num - 1);
+        currentSelectArrow = type;
+        activeMarkTab.TabSelect(type - 1);
     }
 
    void CoolTimeEnd()
@@ -143,7 +143,7 @@ public class InGameActionRunning : MonoBehaviour
             DCUtility.soundPopAtOrigin("explosion");
             // Counts from 0 to 5 over 1 second and fires arrows with a spread that grows by 2 per
             // step.
-            DCAnimation.AddCountAnim(this.gameObject, 0L, 5L, 5, 1f, RepeatSpreadArrow);
+            DCAnimation.AddCountAnim(gameObject, 0L, 5L, 5, 1f, RepeatSpreadArrow);
             GameControl.Instance.ForceDestroyTarget(8f, 0.15f, PrefabProvider.Instance.GetPrefabObject("ptc-shieldExplo"), 5, 1);
         }
     }
@@ -155,8 +155,8 @@ public class InGameActionRunning : MonoBehaviour
         GameControl.Instance.ForceDestroyTarget(25f, 0.15f, PrefabProvider.Instance.GetPrefabObject("ptc-bombSpreadArray"), 5, 2);
     }
 
-    void RepeatSpreadArrow(long num)
+    void RepeatSpreadArrow(long step)
     {
-        CharControl.Instance.FireArrow(20f + (int)num * 2, 4);
+        CharControl.Instance.FireArrow(20f + (int)step * 2, 4);
     }
 }

@@ -172,22 +172,22 @@ public class RankListUI : MonoBehaviour
             }
 
             displayTab.TabSelect(0);
-            int pCrank;
+            int startRank;
             GPScore playerScore = leaderboard.GetCurrentPlayerScore(GPBoardTimeSpan.TODAY, GPCollectionType.GLOBAL);
-            if (playerScore == null) pCrank = 1;
+            if (playerScore == null) startRank = 1;
             else
             {
                 // The window starts sideRankWindow above the player's rank. It never starts above
                 // rank 1, and it moves down past entries that are not loaded.
-                pCrank = Mathf.Max(playerScore.Rank - sideRankWindow, 1);
-                while (leaderboard.GetScore(pCrank, GPBoardTimeSpan.TODAY, GPCollectionType.GLOBAL) == null)
+                startRank = Mathf.Max(playerScore.Rank - sideRankWindow, 1);
+                while (leaderboard.GetScore(startRank, GPBoardTimeSpan.TODAY, GPCollectionType.GLOBAL) == null)
                 {
-                    pCrank++;
-                    if (pCrank > playerScore.Rank + sideRankWindow) break;
+                    startRank++;
+                    if (startRank > playerScore.Rank + sideRankWindow) break;
                 }
             }
 			
-            bool listFlag = false;
+            bool hasEntries = false;
             // Uses the local last score when it is higher than the board's score, because that
             // score may not be submitted yet.
             long playerCurrentScore = playerScore == null || DataClass.Instance.userData.GetLastScoreForLeaderboard(rankType) > playerScore.LongScore ?
@@ -198,20 +198,20 @@ public class RankListUI : MonoBehaviour
             {
                 for (int i = 0; i < rankSlots.Length; i++)
                 {
-                    GPScore curScore = leaderboard.GetScore(i + pCrank, GPBoardTimeSpan.TODAY, GPCollectionType.GLOBAL);
+                    GPScore curScore = leaderboard.GetScore(i + startRank, GPBoardTimeSpan.TODAY, GPCollectionType.GLOBAL);
                     if (curScore == null) break;
                     // The player is placed at the first listed entry with a score less than or
                     // equal to theirs.
                     if (curScore.LongScore <= playerCurrentScore)
                     {
-                        currentRank = i + pCrank;
+                        currentRank = i + startRank;
                         break;
                     }
                 }
             }
 
 
-            int displayRank = pCrank;
+            int displayRank = startRank;
             bool prePlayerMarked = false;
             for (int i = 0; i < rankSlots.Length; i++)
             {
@@ -222,7 +222,7 @@ public class RankListUI : MonoBehaviour
                     rankSlots[i].InitWithPlayerScore(playerScore == null ? "-" : playerScore.Player.name, currentRank, playerCurrentScore,
                         DCConst.GetScoreFormat(rankType), DCConst.GetScoreMultiplierFromLeaderboard(rankType));
                     prePlayerMarked = true;
-                    listFlag = true;
+                    hasEntries = true;
                 }
                 else
                 {
@@ -233,7 +233,7 @@ public class RankListUI : MonoBehaviour
                     }
                     else if (playerScore != curScore)
                     {
-                        listFlag = true;
+                        hasEntries = true;
                         long playerLastScore = playerScore == null ? 0L : playerScore.LongScore;
                         // Offset 1 bumps down the rank of entries the new local score has
                         // overtaken.
@@ -251,7 +251,7 @@ public class RankListUI : MonoBehaviour
                 }
             }
 
-            if (!listFlag)
+            if (!hasEntries)
             {
                 displayTab.TabSelect(1);
             }
@@ -260,7 +260,7 @@ public class RankListUI : MonoBehaviour
             // board, when the window was shifted, or when the local score is above the board
             // score.
             if ((loadCount[rankType] % 3 == 0 && alreadyLoaded[rankType] == 0) || (playerScore == null && (DataClass.Instance.userData.GetLastScoreForLeaderboard(rankType) > 0L
-                || DataClass.Instance.userData.GetBestTodayScoreForLeaderboard(rankType) > 0L)) || ((playerScore != null && pCrank > Mathf.Max(playerScore.Rank - sideRankWindow, 1))
+                || DataClass.Instance.userData.GetBestTodayScoreForLeaderboard(rankType) > 0L)) || ((playerScore != null && startRank > Mathf.Max(playerScore.Rank - sideRankWindow, 1))
                 || (playerScore != null && DataClass.Instance.userData.GetLastScoreForLeaderboard(rankType) > playerScore.LongScore)))
             {
 

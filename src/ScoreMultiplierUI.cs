@@ -28,11 +28,11 @@ public class ScoreMultiplierUI : MonoBehaviour
         DataClass.Instance.userData.OnScoreMultiplierChange.OnAction -= UpdateUI;
     }
 
-    void UpdateUI(int num)
+    void UpdateUI(int multiplier)
     {
         if (string.IsNullOrEmpty(scoreMultiFormat))
-            scoreMultiText.text = num.ToString();
+            scoreMultiText.text = multiplier.ToString();
         else
-            scoreMultiText.text = string.Format(scoreMultiFormat, num);
+            scoreMultiText.text = string.Format(scoreMultiFormat, multiplier);
     }
 }

@@ -4,13 +4,12 @@ public class SelectRankTypeUI : MonoBehaviour
 {
     Vector2 dragStart = Vector2.zero;
 
-    public void ButtonAct_Select(int num)
+    public void ButtonAct_Select(int rankType)
     {
         // Stores the chosen type, then refreshes the first RankListUI found. One must exist in the
         // scene.
-        SettingData.Instance.rankDisplayType = num;
-        RankListUI rankListUI = FindObjectOfType<RankListUI>();
-        rankListUI.Refresh();
+        SettingData.Instance.rankDisplayType = rankType;
+        FindObjectOfType<RankListUI>().Refresh();
     }
 
     public void OnBeginDrag()

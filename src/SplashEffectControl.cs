@@ -66,11 +66,11 @@ public class SplashEffectControl : MonoBehaviour
     /// Found by the "CharAnchor" tag; distances are measured from it, not from this object's own
     /// position.
     /// </summary>
-    private GameObject csObj;
+    private GameObject charAnchorObj;
     /// <summary>
     /// プレイヤーの位置を格納しておくオブジェクト
     /// </summary>
-    private Transform cs;
+    private Transform charAnchor;
 
     /// <summary>
     /// 新しいSplashエフェクト付きオブジェクトを作成
@@ -89,8 +89,7 @@ public class SplashEffectControl : MonoBehaviour
         GameObject obj = new GameObject("splashEffect");
         obj.transform.position = pos;
 
-        SplashEffectControl spsCon = obj.AddComponent<SplashEffectControl>();
-        spsCon.Init(duration, step, startRange, endRange, repeat, damage);
+        obj.AddComponent<SplashEffectControl>().Init(duration, step, startRange, endRange, repeat, damage);
     }
 
     /// <summary>
@@ -121,8 +120,8 @@ public class SplashEffectControl : MonoBehaviour
 
         // Example: duration 1, step 10, range 0 to 5 gives a tick every 0.1 s with the radius
         // growing 0.5 per tick.
-        this.interval = duration / (float)step;
-        this.intervalRange = (endRange - startRange) / (float)step;
+        this.interval = duration / step;
+        this.intervalRange = (endRange - startRange) / step;
 
         this.currentRange = this.startRange;
 
@@ -131,10 +130,10 @@ public class SplashEffectControl : MonoBehaviour
         GetTarget();
 
 
-        this.csObj = GameObject.FindGameObjectWithTag("CharAnchor");
-        if (csObj != null)
+        this.charAnchorObj = GameObject.FindGameObjectWithTag("CharAnchor");
+        if (charAnchorObj != null)
         {
-            cs = csObj.transform;
+            charAnchor = charAnchorObj.transform;
         }
 
         // Zero makes the first Update fire straight away.
@@ -170,7 +169,7 @@ public class SplashEffectControl : MonoBehaviour
     /// </summary>
     public void ForceDestroyTarget(float range, int damage = 0)
     {
-        if (this.cs != null)
+        if (this.charAnchor != null)
         {
 
             if (this.hps != null)
@@ -180,7 +179,7 @@ public class SplashEffectControl : MonoBehaviour
                 {
                     // Strictly less than range, so a target exactly at the radius is missed this
                     // tick.
-                    if (Vector3.Distance(this.cs.position, this.hps[i].transform.position) < range)
+                    if (Vector3.Distance(this.charAnchor.position, this.hps[i].transform.position) < range)
                     {
                         if (!hitFlag[i])
                         {

@@ -47,7 +47,7 @@ public class ToasterMessage : MonoBehaviour
 
 		public void SetSimpleMessage (string msg, string soundName = "")
 		{
-				GameObject newObj = Instantiate (simpleMsgObj, storeAnchor.position, Quaternion.identity) as GameObject;
+				GameObject newObj = Instantiate (simpleMsgObj, storeAnchor.position, Quaternion.identity);
 				MsgSimpleText uiMsg = newObj.GetComponent<MsgSimpleText> ();
 
 				uiMsg.Init (msg, soundName);
@@ -66,7 +66,7 @@ public class ToasterMessage : MonoBehaviour
 
     public void SetImageMessage(Sprite spr, string msg, string soundName = "")
     {
-        GameObject newObj = Instantiate(imgMsgObj, storeAnchor.position, Quaternion.identity) as GameObject;
+        GameObject newObj = Instantiate(imgMsgObj, storeAnchor.position, Quaternion.identity);
         ImgMsgText uiMsg = newObj.GetComponent<ImgMsgText>();
 
         uiMsg.Init(spr, msg, soundName);
@@ -116,17 +116,17 @@ public class ToasterMessage : MonoBehaviour
                 Destroy(displayAnchor.GetChild(i).gameObject);
             }
 
-            Transform temp = storeAnchor.GetChild(0);
-            temp.SetParent(displayAnchor);
+            Transform message = storeAnchor.GetChild(0);
+            message.SetParent(displayAnchor);
 
-            temp.localPosition = Vector3.zero;
-            temp.localScale = Vector3.one;
+            message.localPosition = Vector3.zero;
+            message.localScale = Vector3.one;
 
             isPoped = true;
             anim.Play("pop", 0, 0f);
 
             // DontRequireReceiver lets message objects without PopSound pass silently.
-            temp.SendMessage("PopSound", SendMessageOptions.DontRequireReceiver);
+            message.SendMessage("PopSound", SendMessageOptions.DontRequireReceiver);
 
             yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(1f));
         }

@@ -26,7 +26,7 @@ public class XScaleModifayer : MonoBehaviour {
 		}
 		
 		// Scales relative to the current scale: a width of 54 with NeedWidth 108 doubles it.
-		float n1 = NeedWidth / TextureRect.width;
-		transform.localScale = transform.localScale * n1;
+		float scale = NeedWidth / TextureRect.width;
+		transform.localScale = transform.localScale * scale;
 	}
 }
