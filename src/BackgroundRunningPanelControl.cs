@@ -181,7 +181,7 @@ public class BackgroundRunningPanelControl : MonoBehaviour {
 			if(rendersTrans[i].position.x < leftAnchorPos){
 				// Jumps by whole multiples of moveOffset, enough to land at or right of the anchor
 				// even if the panel fell several widths behind in one frame.
-				rendersTrans[i].transform.position += Mathf.Ceil((leftAnchorPos-rendersTrans[i].position.x)/moveOffset.x) * moveOffset;
+				rendersTrans[i].position += Mathf.Ceil((leftAnchorPos-rendersTrans[i].position.x)/moveOffset.x) * moveOffset;
 				UpdatePanel(i);
 			}
 		}

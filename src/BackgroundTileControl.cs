@@ -15,7 +15,7 @@ public class BackgroundTileControl : MonoBehaviour {
 		if(!isStart){isStart = true;return;}
 		for(int i=0; i<rendersTrans.Length; i++){
 			if(rendersTrans[i].position.x < leftAnchorPos){
-				rendersTrans[i].transform.position += Mathf.Ceil((leftAnchorPos-rendersTrans[i].position.x)/moveOffset.x) * moveOffset;
+				rendersTrans[i].position += Mathf.Ceil((leftAnchorPos-rendersTrans[i].position.x)/moveOffset.x) * moveOffset;
 			}
 		}
 	}

@@ -97,7 +97,7 @@ public class Dialogue : DCAnimateClose {
 		}
 		
 		// autoClose gives a fixed 5-second countdown; 0 disables the timer in Update.
-		this.autoTime = autoClose==true? 5:0;
+		autoTime = autoClose ? 5 : 0;
 		if (autoText != null){
 			autoText.transform.parent.gameObject.SetActive(autoClose);
 			autoText.text = autoTime.ToString();

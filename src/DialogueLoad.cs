@@ -79,9 +79,8 @@ public class DialogueLoad : DCAnimateClose {
 			www.Dispose();
 			yield break;
 		}
-		Sprite spr = new Sprite ();
 		// The pivot is the bottom-left corner, at 48 pixels per unit.
-		spr = Sprite.Create (www.texture, 
+		Sprite spr = Sprite.Create (www.texture, 
 		                     new Rect (0, 0, www.texture.width, www.texture.height),
       		                 new Vector2 (0f, 0f), 48);
 		screenshot.sprite = spr;

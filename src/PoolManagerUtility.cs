@@ -51,7 +51,7 @@ public static class PoolManagerUtility {
 			idle.Remove(copy);
 			return copy;
 		}
-		copy = Object.Instantiate(prefab) as GameObject;
+		copy = Object.Instantiate(prefab);
 		prefabOf[copy] = prefab;
 		return copy;
 	}

@@ -41,7 +41,7 @@ public class PrefabProvider : MonoBehaviour {
 		if (parent == null && !string.IsNullOrEmpty(anchorTag)) {
 			parent = GameObject.FindGameObjectWithTag(anchorTag).transform;
 		}
-		GameObject go = Instantiate(GetPrefabObject(name)) as GameObject;
+		GameObject go = Instantiate(GetPrefabObject(name));
 		go.name = name;
 		go.transform.SetParent(parent, false);
 		go.transform.localPosition = pos;

@@ -52,6 +52,6 @@ public class RankSlotUI : MonoBehaviour
         }
         playerMarkObj.SetActive(true);
 
-        rankText.color = scoreText.color = nameText.color = new Color(0.6f, 0.92f, 0.14f, 1f); ;
+        rankText.color = scoreText.color = nameText.color = new Color(0.6f, 0.92f, 0.14f, 1f);
     }
 }

@@ -19,7 +19,7 @@ public class SelectGameUI : MonoBehaviour
         if (isStarted) return;
 
         UserData userData = DataClass.Instance.userData;
-        if (userData.ArrowNum >= (int)AppData.Instance.startGameCost.amount)
+        if (userData.ArrowNum >= AppData.Instance.startGameCost.amount)
         {
             //アロー減少
             userData.ConsumeArrow();

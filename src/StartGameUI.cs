@@ -18,8 +18,7 @@ public class StartGameUI : MonoBehaviour
 
         UserData user = DataClass.Instance.userData;
 
-        // Compares the arrow count against the cost amount truncated to int.
-        if (user.ArrowNum >= (int)AppData.Instance.startGameCost.amount)
+        if (user.ArrowNum >= AppData.Instance.startGameCost.amount)
         {
             user.ConsumeArrow();
             // Set after paying so repeat taps cannot pay twice or send STARTGAME twice.

@@ -9,7 +9,7 @@ public static class TransformExtension {
 		for (int i = anchor.childCount - 1; i >= 0; i--) {
 			Object.Destroy(anchor.GetChild(i).gameObject);
 		}
-		Transform t = (Object.Instantiate(prefab) as GameObject).transform;
+		Transform t = Object.Instantiate(prefab).transform;
 		t.SetParent(anchor, false);
 		if (resetLocal) {
 			t.localPosition = Vector3.zero;

@@ -43,9 +43,9 @@ public class UserData {
     public int ScoreMultiplier
     {
         // Reads are floored at 1, so a stored 0 or negative value never reaches scoring.
-        get { return Mathf.Max((int)scoreMultiplier, 1); }
+        get { return Mathf.Max(scoreMultiplier, 1); }
         // Setter clamps before storing and always notifies, even when the value is unchanged.
-        set { scoreMultiplier = (ObscuredInt)Mathf.Max(value, 1); OnScoreMultiplierChange.doAction((int)scoreMultiplier); }
+        set { scoreMultiplier = Mathf.Max(value, 1); OnScoreMultiplierChange.doAction(scoreMultiplier); }
     }
 
     [SerializeField]
@@ -53,8 +53,8 @@ public class UserData {
 
     public int ScoreRunningMultiplier
     {
-        get { return Mathf.Max((int)scoreRunningMultiplier, 1); }
-        set { scoreRunningMultiplier = (ObscuredInt)Mathf.Max(value, 1); OnScoreRunningMultiplierChange.doAction((int)scoreRunningMultiplier); }
+        get { return Mathf.Max(scoreRunningMultiplier, 1); }
+        set { scoreRunningMultiplier = Mathf.Max(value, 1); OnScoreRunningMultiplierChange.doAction(scoreRunningMultiplier); }
     }
 
     [SerializeField]
@@ -71,7 +71,7 @@ public class UserData {
     /// <summary>
     /// Gems never go below 0, so subtracting more than is held silently lands on 0.
     /// </summary>
-    public int GemNum { get { return (int)gemNum; } set { gemNum = (ObscuredInt)Mathf.Max(value, 0); OnGemNumChange.doAction((int)gemNum); } }
+    public int GemNum { get { return gemNum; } set { gemNum = Mathf.Max(value, 0); OnGemNumChange.doAction(gemNum); } }
 
 	/// <summary>
     /// 矢所持数
@@ -84,7 +84,7 @@ public class UserData {
 	/// <summary>
 	/// Arrows are capped at 0..5. AddCost or ++ past 5 is silently dropped.
 	/// </summary>
-	public int ArrowNum { get { return (int)arrowNum; } set { arrowNum = (ObscuredInt)Mathf.Clamp(value, 0, 5); OnArrowNumChange.doAction((int)arrowNum); } }
+	public int ArrowNum { get { return arrowNum; } set { arrowNum = Mathf.Clamp(value, 0, 5); OnArrowNumChange.doAction(arrowNum); } }
 
 	/// <summary>
     /// 購入したアイテム
@@ -221,11 +221,11 @@ public class UserData {
             case 0:
                 return lastScore;
             case 1:
-                return (long)((float)lastDistance * 100f);
+                return (long)(lastDistance * 100f);
             case 2:
                 return lastRunningScore;
             case 3:
-                return (long)((float)lastRunningDistance * 100f);
+                return (long)(lastRunningDistance * 100f);
 
         }
         return 0;
@@ -243,11 +243,11 @@ public class UserData {
             case 0:
                 return bestScoreToday;
             case 1:
-                return (long)((float)bestDistanceToday * 100f);
+                return (long)(bestDistanceToday * 100f);
             case 2:
                 return bestRunningScoreToday;
             case 3:
-                return (long)((float)bestRunningDistanceToday * 100f);
+                return (long)(bestRunningDistanceToday * 100f);
 
         }
         return 0;
@@ -428,13 +428,13 @@ public class UserData {
             case DCCostType.free:
                 return true;
             case DCCostType.gem:
-                if ((int)cost.amount <= GemNum)
+                if (cost.amount <= GemNum)
                 {
                     return true;
                 }
                 break;
             case DCCostType.arrow:
-                if ((int)cost.amount <= ArrowNum)
+                if (cost.amount <= ArrowNum)
                 {
                     return true;
                 }
@@ -455,16 +455,16 @@ public class UserData {
             case DCCostType.free:
                 return true;
             case DCCostType.arrow:
-                if ((int)cost.amount <= ArrowNum)
+                if (cost.amount <= ArrowNum)
                 {
-                    ArrowNum -= (int)cost.amount;
+                    ArrowNum -= cost.amount;
                     return true;
                 }
                 break;
             case DCCostType.gem:
-                if ((int)cost.amount <= GemNum)
+                if (cost.amount <= GemNum)
                 {
-                    GemNum -= (int)cost.amount;
+                    GemNum -= cost.amount;
                     return true;
                 }
                 break;
@@ -487,12 +487,12 @@ public class UserData {
                 break;
             case DCCostType.arrow:
                 {
-                    ArrowNum += (int)cost.amount;
+                    ArrowNum += cost.amount;
                 }
                 break;
             case DCCostType.gem:
                 {
-                    GemNum += (int)cost.amount;
+                    GemNum += cost.amount;
                 }
                 break;
         }
